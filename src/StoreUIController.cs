@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty store component.
+/// </summary>
+public class StoreUIController : MonoBehaviour
+{
+
+}
