@@ -65,6 +65,8 @@ public class DataManager : MonoBehaviour, IGameManager
     public List<PlayerLevelVo> m_PlayerLevel;
     //存放谷歌充值选项
     public List<GoogleShopVo> m_GoogleShop;
+    //存放排行榜任务
+    public List<MissionVo> missions;
 
     public void Startup(NetworkService service)
     {
@@ -85,6 +87,7 @@ public class DataManager : MonoBehaviour, IGameManager
         loadAchievementXML();
         loadPlayerLevel();
         loadGoogleShop();
+        loadMissionXML();
         // This is set only after every loader has returned, so a parse error in any table leaves
         // status unset.
         status = ManagerStatus.Started;
@@ -280,6 +283,28 @@ public class DataManager : MonoBehaviour, IGameManager
         }
     }
 
+
+    /// <summary>
+    /// 读取并存储任务数据
+    /// </summary>
+    private void loadMissionXML()
+    {
+        missions = new List<MissionVo>();
+        XmlDocument xml = new XmlDocument();
+        xml.LoadXml(missionXML.text);
+        XmlNode root = xml.DocumentElement;
+        for (int i = 0, count = root.ChildNodes.Count; i < count; i++)
+        {
+            XmlNode node = root.ChildNodes[i];
+            MissionVo vo = new MissionVo();
+            vo.id = Convert.ToUInt32(node.ChildNodes[0].InnerText);
+            vo.name = node.ChildNodes[1].InnerText;
+            vo.scene_name = node.ChildNodes[2].InnerText;
+            vo.pic = node.ChildNodes[3].InnerText;
+            vo.unlock_money = Convert.ToUInt32(node.ChildNodes[4].InnerText);
+            missions.Add(vo);
+        }
+    }
 
     /// <summary>
     /// 根据ID获取对应的普通场景页面奖励

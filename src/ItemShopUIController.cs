@@ -134,8 +134,8 @@ public class ItemShopUIController : MonoBehaviour
 
 		haveNum.text = Managers.Player.GetOtherItem (vo.id).num.ToString ();
 
-		itemName.name = costItemVo.name;
-		intro.name = costItemVo.intro;
+		itemName.text = costItemVo.name;
+		intro.text = costItemVo.intro;
 
 		SetItem (costItemVo.prefab);
 		

@@ -177,6 +177,17 @@ public class PlayerManager : MonoBehaviour,IGameManager {
 	}
 	public void SetWinOrLossCount(int missionId,bool isWin)
 	{
+		RankData data = GetRankData ((uint)missionId);
+		if (data == null) {
+			data = new RankData ();
+			data.missionId = (uint)missionId;
+			rankDic.Add (data.missionId, data);
+		}
+		if (isWin)
+			data.winTimes++;
+		else
+			data.lossTimes++;
+		SaveGameState ();
 	}
 	public void AddLevelStar(int missionId, int levelId, int starNum)
 	{
@@ -500,6 +511,8 @@ public class PlayerManager : MonoBehaviour,IGameManager {
 		gameState.Add ("PlayerRecord", record);
 		string battleRecord = Newtonsoft.Json.JsonConvert.SerializeObject (m_PlayerBattleRecord);
 		gameState.Add ("PlayerBattleRecord", battleRecord);
+		string rank = Newtonsoft.Json.JsonConvert.SerializeObject (rankDic);
+		gameState.Add ("rankData", rank);
 
 		// File.Create truncates the previous save; an exception during Serialize leaves a partial
 		// file and the stream open.
@@ -569,6 +582,8 @@ public class PlayerManager : MonoBehaviour,IGameManager {
 			m_PlayerRecord = Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<int,int>> (gameState ["PlayerRecord"].ToString ());
 		if (gameState.ContainsKey ("PlayerBattleRecord"))
 			m_PlayerBattleRecord = Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<string,int>> (gameState ["PlayerBattleRecord"].ToString ());
+		if (gameState.ContainsKey ("rankData"))
+			rankDic = Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<uint,RankData>> (gameState ["rankData"].ToString ());
 	}
 
 }

@@ -300,7 +300,7 @@ public class PlayingUI : MonoBehaviour {
             chgWeaponId = Managers.Player.equipWeaponId2;
         }
 
-        WeaponVo info = Managers.Player.GetWeaponById(chgWeaponId);
+        Weapon info = Managers.Player.GetWeaponById(chgWeaponId);
         WeaponBaseVo vo = Managers.Data.GetWeaponVoById(chgWeaponId, info.lev);
 
         if (Managers.Player.money >= vo.bullet_price)
@@ -361,7 +361,7 @@ public class PlayingUI : MonoBehaviour {
             {
                 if (index == Managers.Player.equipWeaponId + 1)
                 {
-                    WeaponVo info = Managers.Player.GetWeaponById(Managers.Player.equipWeaponId);
+                    Weapon info = Managers.Player.GetWeaponById(Managers.Player.equipWeaponId);
                     WeaponBaseVo vo = Managers.Data.GetWeaponVoById(Managers.Player.equipWeaponId, info.lev);
 
                     m_WeaponBuyCost1.text = vo.bullet_price.ToString();
@@ -370,7 +370,7 @@ public class PlayingUI : MonoBehaviour {
                 }
                 else
                 {
-                    WeaponVo info2 = Managers.Player.GetWeaponById(Managers.Player.equipWeaponId2);
+                    Weapon info2 = Managers.Player.GetWeaponById(Managers.Player.equipWeaponId2);
                     WeaponBaseVo vo2 = Managers.Data.GetWeaponVoById(Managers.Player.equipWeaponId2, info2.lev);
                     m_WeaponBuyCost2.text = vo2.bullet_price.ToString();
                     m_WeaponBuyAdd2.text = "+" + vo2.add_bullet;

@@ -22,7 +22,25 @@ public class RankUIController : MonoBehaviour {
 	
     private void initList()
     {
-       
+        rendererList = new List<RankRender>();
+        List<MissionVo> missions = Managers.Data.missions;
+        for (int i = 0; i < missions.Count; i++)
+        {
+            RankRender render;
+            if (i == 0)
+            {
+                render = renderer.GetComponent<RankRender>();
+            }
+            else
+            {
+                render = NGUITools.AddChild(grid.gameObject, renderer).GetComponent<RankRender>();
+            }
+            render.SetVO(missions[i]);
+            NGUITools.SetActive(render.seleced, false);
+            rendererList.Add(render);
+        }
+        grid.Reposition();
+        OnListSelect(rendererList[0]);
     }
 
     public void OnListSelect(RankRender btn)

@@ -1,4 +1,3 @@
-using Common.VO;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using Common.VO;
 using UnityEngine;
 
 /// <summary>

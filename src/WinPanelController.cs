@@ -210,6 +210,7 @@ public class WinPanelController : MonoBehaviour
         rewards.Add(r7);
         rewards.Add(r8);
 
+        Managers.Player.AddPlayerExp(exp);
         Managers.Player.ChallengeLevel(Managers.Mission.currLevel, challengeResult);
         foreach (DailyVo rv in rewards)
         {

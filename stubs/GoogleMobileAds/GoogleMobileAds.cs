@@ -1,0 +1,85 @@
+// Stand-in for AdMob (GoogleMobileAds): no ad service is reached. A load makes an ad ready, a show
+// is recorded; a rewarded video is never watched to its end by itself: only a test's own call to
+// RaiseAdRewarded reports one.
+using System;
+
+namespace GoogleMobileAds.Api
+{
+    public class AdRequest
+    {
+        public class Builder
+        {
+            public AdRequest Build() { return new AdRequest(); }
+        }
+    }
+
+    public class AdSize
+    {
+        public static readonly AdSize Banner = new AdSize();
+    }
+
+    public enum AdPosition { Top, Bottom, TopLeft, TopRight, BottomLeft, BottomRight, Center }
+
+    public class Reward : EventArgs
+    {
+        public string Type;
+        public double Amount;
+    }
+
+    public class BannerView
+    {
+        public readonly string adUnitId;
+        public bool loaded;
+        public bool destroyed;
+
+        public BannerView(string adUnitId, AdSize size, AdPosition position) { this.adUnitId = adUnitId; }
+        public void LoadAd(AdRequest request) { loaded = true; }
+        public void Destroy() { destroyed = true; }
+    }
+
+    public class InterstitialAd
+    {
+        public readonly string adUnitId;
+        bool m_Loaded;
+        public int timesShown;
+
+        public InterstitialAd(string adUnitId) { this.adUnitId = adUnitId; }
+        public void LoadAd(AdRequest request) { m_Loaded = true; }
+        public bool IsLoaded() { return m_Loaded; }
+
+        public void Show()
+        {
+            if (!m_Loaded)
+                return;
+            m_Loaded = false;
+            timesShown++;
+        }
+    }
+
+    public class RewardBasedVideoAd
+    {
+        public static readonly RewardBasedVideoAd Instance = new RewardBasedVideoAd();
+
+        bool m_Loaded;
+        public int timesShown;
+        public event EventHandler<Reward> OnAdRewarded;
+
+        public void LoadAd(AdRequest request, string adUnitId) { m_Loaded = true; }
+        public bool IsLoaded() { return m_Loaded; }
+
+        public void Show()
+        {
+            if (!m_Loaded)
+                return;
+            m_Loaded = false;
+            timesShown++;
+        }
+
+        /// <summary>For tests only: the service reports the video watched to its end.</summary>
+        public void RaiseAdRewarded(Reward reward)
+        {
+            if (OnAdRewarded != null)
+                OnAdRewarded(this, reward);
+        }
+    }
+}

@@ -1,0 +1,222 @@
+// Stand-in for NGUI, the UI library: the widgets keep their state (text, sprite name, fill, value)
+// and draw nothing; tweens and springs run their timeline on the frame loop; AddChild copies a
+// prefab under a parent.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UILabel : MonoBehaviour
+{
+    public string text = "";
+}
+
+public class UISprite : MonoBehaviour
+{
+    public string spriteName = "";
+    public float fillAmount = 1f;
+}
+
+public class UISlider : MonoBehaviour
+{
+    public float value;
+}
+
+public class UIScrollView : MonoBehaviour
+{
+}
+
+public class UIGrid : MonoBehaviour
+{
+    public float cellHeight = 100f;
+
+    /// <summary>The children, in order.</summary>
+    public List<Transform> GetChildList()
+    {
+        List<Transform> list = new List<Transform>();
+        foreach (Transform t in transform)
+            list.Add(t);
+        return list;
+    }
+
+    /// <summary>Lays the children out in one column.</summary>
+    public void Reposition()
+    {
+        List<Transform> list = GetChildList();
+        for (int i = 0; i < list.Count; i++)
+            list[i].localPosition = new Vector3(0, -i * cellHeight, 0);
+    }
+}
+
+public static class NGUITools
+{
+    public static void SetActive(GameObject go, bool state)
+    {
+        if (go)
+            go.SetActive(state);
+    }
+
+    /// <summary>A copy of the prefab under the parent, named as the prefab, at the parent's origin.</summary>
+    public static GameObject AddChild(GameObject parent, GameObject prefab)
+    {
+        GameObject go = Object.Instantiate(prefab);
+        go.name = prefab.name;
+        go.transform.SetParent(parent.transform, false);
+        go.transform.localPosition = Vector3.zero;
+        go.transform.localRotation = Quaternion.identity;
+        go.transform.localScale = Vector3.one;
+        go.layer = parent.layer;
+        return go;
+    }
+}
+
+/// <summary>Runs from 0 to 1 over duration after delay (or back), then disables itself.</summary>
+public class UITweener : MonoBehaviour
+{
+    public float duration = 1f;
+    public float delay;
+    public float factor;
+    int m_Direction = 1;
+    float m_Waited;
+
+    public void ResetToBeginning()
+    {
+        factor = m_Direction < 0 ? 1f : 0f;
+        m_Waited = 0;
+    }
+
+    public void PlayForward() { Play(1); }
+    public void PlayReverse() { Play(-1); }
+
+    void Play(int direction)
+    {
+        m_Direction = direction;
+        enabled = true;
+    }
+
+    void Update()
+    {
+        float dt = Time.unscaledDeltaTime;
+        if (m_Waited < delay)
+        {
+            m_Waited += dt;
+            return;
+        }
+        factor = Mathf.Clamp01(factor + m_Direction * (duration > 0 ? dt / duration : 1f));
+        if (factor == (m_Direction > 0 ? 1f : 0f))
+            enabled = false;
+    }
+
+    protected static T Begin<T>(GameObject go, float duration) where T : UITweener
+    {
+        T tween = go.GetComponent<T>();
+        if (tween == null)
+            tween = go.AddComponent<T>();
+        tween.duration = duration;
+        tween.m_Direction = 1;
+        tween.ResetToBeginning();
+        tween.enabled = true;
+        return tween;
+    }
+}
+
+public class TweenAlpha : UITweener
+{
+    public float from = 1f;
+    public float to = 1f;
+
+    public static TweenAlpha Begin(GameObject go, float duration, float alpha)
+    {
+        TweenAlpha tween = Begin<TweenAlpha>(go, duration);
+        tween.from = tween.to;
+        tween.to = alpha;
+        return tween;
+    }
+}
+
+public class TweenPosition : UITweener
+{
+    public Vector3 from;
+    public Vector3 to;
+
+    public static TweenPosition Begin(GameObject go, float duration, Vector3 pos)
+    {
+        TweenPosition tween = Begin<TweenPosition>(go, duration);
+        tween.from = go.transform.localPosition;
+        tween.to = pos;
+        return tween;
+    }
+}
+
+public class TweenScale : UITweener
+{
+    public Vector3 from = Vector3.one;
+    public Vector3 to = Vector3.one;
+}
+
+/// <summary>Pulls the object's position to target, faster with more strength, then disables itself.</summary>
+public class SpringPosition : MonoBehaviour
+{
+    public Vector3 target;
+    public float strength = 10f;
+    public bool worldSpace;
+    public bool ignoreTimeScale;
+
+    public static SpringPosition Begin(GameObject go, Vector3 pos, float strength)
+    {
+        SpringPosition sp = go.GetComponent<SpringPosition>();
+        if (sp == null)
+            sp = go.AddComponent<SpringPosition>();
+        sp.target = pos;
+        sp.strength = strength;
+        sp.enabled = true;
+        return sp;
+    }
+
+    void Update()
+    {
+        float dt = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
+        Vector3 pos = worldSpace ? transform.position : transform.localPosition;
+        pos = Vector3.Lerp(pos, target, 1f - (float)System.Math.Exp(-strength * dt));
+        if (Vector3.Distance(pos, target) < 0.01f)
+        {
+            pos = target;
+            enabled = false;
+        }
+        if (worldSpace)
+            transform.position = pos;
+        else
+            transform.localPosition = pos;
+    }
+}
+
+public static class Localization
+{
+    /// <summary>The chosen language, kept in PlayerPrefs.</summary>
+    public static string language
+    {
+        get { return PlayerPrefs.GetString("Language", "English"); }
+        set { PlayerPrefs.SetString("Language", value); }
+    }
+}
+
+public class UICamera : MonoBehaviour
+{
+    /// <summary>The UI camera that handles the touches.</summary>
+    public static Camera currentCamera;
+
+    void Awake()
+    {
+        currentCamera = GetComponent<Camera>();
+    }
+}
+
+public static class NGUIMath
+{
+    /// <summary>A world point as seen by worldCam, placed in relativeTo's parent space of the UI.</summary>
+    public static Vector3 WorldToLocalPoint(Vector3 worldPos, Camera worldCam, Camera uiCam, Transform relativeTo)
+    {
+        Vector3 pos = worldCam.WorldToScreenPoint(worldPos);
+        if (relativeTo == null || relativeTo.parent == null)
+            return pos;
+        return relativeTo.parent.InverseTransformPoint(pos);
+    }
+}
