@@ -63,7 +63,8 @@ public static class Scenes
 
     /// <summary>Gives every unset public widget field (UILabel, UISprite, UISlider, GameObject)
     /// an object of its own, named after the field, under parent (the script's object by default).
-    /// A GameObject field (a button, a mark) shows as a sprite of its name.</summary>
+    /// A GameObject field (a button, a mark) shows as a sprite of its name, as a sprite does until
+    /// the script names another.</summary>
     static T Wire<T>(T script, GameObject parent = null) where T : Component
     {
         parent = parent ?? script.gameObject;
@@ -73,7 +74,9 @@ public static class Scenes
                 continue;
             if (f.FieldType == typeof(GameObject))
                 f.SetValue(script, Mark(f.Name, parent));
-            else if (f.FieldType == typeof(UILabel) || f.FieldType == typeof(UISprite) || f.FieldType == typeof(UISlider))
+            else if (f.FieldType == typeof(UISprite))
+                f.SetValue(script, Mark(f.Name, parent).GetComponent<UISprite>());
+            else if (f.FieldType == typeof(UILabel) || f.FieldType == typeof(UISlider))
                 f.SetValue(script, Go(f.Name, parent).AddComponent(f.FieldType));
         }
         return script;
@@ -138,52 +141,52 @@ public static class Scenes
         GameObject root = Go("MainUI");
         MainUI ui = root.AddComponent<MainUI>();
 
-        ui.m_FirstPanel = Go("FirstPanel", root);
+        ui.m_FirstPanel = Mark("FirstPanel", root);
         foreach (int id in new[] { 1, 2 })
             Wire(Add<GoogleShopItem>("GoogleShop" + id, ui.m_FirstPanel)).m_ItemId = id;
 
-        ui.m_HeadPanel = Go("HeadPanel", root, false);
+        ui.m_HeadPanel = Mark("HeadPanel", root, false);
         foreach (string select in new[] { "itemSelect", "weaponSelect", "shopSelect", "missionSelect" })
-            typeof(MainUI).GetField(select).SetValue(ui, Go(select, ui.m_HeadPanel, false));
+            typeof(MainUI).GetField(select).SetValue(ui, Mark(select, ui.m_HeadPanel, false));
 
-        ui.msgPanel = Go("MsgPanel", root, false);
+        ui.msgPanel = Mark("MsgPanel", root, false);
         ui.lbl_msg = Add<UILabel>("lbl_msg", ui.msgPanel);
-        ui.quitPanel = Go("QuitPanel", root, false);
-        Settings(ui, Go("SettingPanel", root, false));
-        ui.selectPanel = Go("SelectPanel", root, false);
-        ui.m_MissionListPanel = Go("MissionListPanel", root, false);
+        ui.quitPanel = Mark("QuitPanel", root, false);
+        Settings(ui, Mark("SettingPanel", root, false));
+        ui.selectPanel = Mark("SelectPanel", root, false);
+        ui.m_MissionListPanel = Mark("MissionListPanel", root, false);
         MissionList(ui.m_MissionListPanel);
         BattleMap(ui.selectPanel, ui.m_MissionListPanel.GetComponent<LevelController>());
-        ui.weaponPanel = Go("WeaponPanel", root, false);
+        ui.weaponPanel = Mark("WeaponPanel", root, false);
         WeaponPanel(ui, ui.weaponPanel);
-        ui.m_UpgratePanel = Go("UpgradePanel", root, false);
+        ui.m_UpgratePanel = Mark("UpgradePanel", root, false);
         UpgradePanel(ui.m_UpgratePanel);
-        ui.shopPanel = Go("ShopPanel", root, false);
+        ui.shopPanel = Mark("ShopPanel", root, false);
         ShopPanel(ui.shopPanel);
-        ui.m_BagPanel = Go("BagPanel", root, false);
+        ui.m_BagPanel = Mark("BagPanel", root, false);
         BagPanel(ui.m_BagPanel);
-        ui.m_AchievePanel = Go("AchievePanel", root, false);
+        ui.m_AchievePanel = Mark("AchievePanel", root, false);
         AchievementController ac = ui.m_AchievePanel.AddComponent<AchievementController>();
         ac.achieveGrid = Add<UIGrid>("Grid", ui.m_AchievePanel);
         AchievementRender ar = Add<AchievementRender>("Achievement", ac.achieveGrid.gameObject);
         ar.m_RewardIcon = Many<UISprite>("RewardIcon", ar.gameObject, 2);
         ar.m_RewardNum = Many<UILabel>("RewardNum", ar.gameObject, 2);
         ac.achieveRender = Wire(ar).gameObject;
-        ui.m_RewardDetailPanel = Go("RewardDetailPanel", root, false);
+        ui.m_RewardDetailPanel = Mark("RewardDetailPanel", root, false);
         RewardDetailController rd = ui.m_RewardDetailPanel.AddComponent<RewardDetailController>();
         rd.achieveGrid = Add<UIGrid>("Grid", ui.m_RewardDetailPanel);
         rd.achieveRender = Wire(Add<RewardDetailRender>("Reward", rd.achieveGrid.gameObject)).gameObject;
-        ui.levelPanel = Go("LevelPanel", root, false);
-        ui.m_ItemPanel = Go("ItemPanel", root, false);
-        ui.m_BattleRewardPanel = Go("BattleRewardPanel", root, false);
+        ui.levelPanel = Mark("LevelPanel", root, false);
+        ui.m_ItemPanel = Mark("ItemPanel", root, false);
+        ui.m_BattleRewardPanel = Mark("BattleRewardPanel", root, false);
 
-        GameObject daily = Go("DailyPanel", root);
+        GameObject daily = Mark("DailyPanel", root);
         daily.AddComponent<DailyRewardManager>().m_Rewards = Array.ConvertAll(Many<OneDayReward>("Day", daily, 7), d => Wire(d));
         ActiveSwitch close = Add<ActiveSwitch>("DailyClose", daily);
         close.activate = new List<GameObject>();
         close.deactivate = new List<GameObject> { daily };
 
-        GameObject rank = Go("RankPanel", root);
+        GameObject rank = Go("RankPanel", ui.m_FirstPanel);
         RankUIController rc = rank.AddComponent<RankUIController>();
         rc.grid = Add<UIGrid>("Grid", rank);
         rc.renderer = Wire(Add<RankRender>("Rank", rc.grid.gameObject)).gameObject;
@@ -196,15 +199,17 @@ public static class Scenes
     {
         ui.settingPanel = panel;
         ui.sensitivity = Add<UISlider>("Sensitivity", panel);
+        ui.sensitivity.onChange = ui.OnSensitivityChg;
         ui.volume = Add<UISlider>("Volume", panel);
+        ui.volume.onChange = ui.OnVolumeChg;
         ui.sensiLabel = Add<UILabel>("SensitivityLabel", panel);
         ui.volmeLabel = Add<UILabel>("VolumeLabel", panel);
         foreach (string button in new[] { "CN", "CK", "EN", "ES", "JP", "RU" })
             Go(button, panel);
         string[] languages = { "Chinese", "Chinese_HK", "English", "Spain", "Japanese", "Russian" };
-        ui.m_LanguageSelected = Array.ConvertAll(languages, l => Add<UISprite>(l, panel));
-        ui.m_AutoUseMedicalOn = Go("AutoUseMedicalOn", panel);
-        ui.m_AutoUseMedicalOff = Go("AutoUseMedicalOff", panel);
+        ui.m_LanguageSelected = Array.ConvertAll(languages, l => Mark(l, panel).GetComponent<UISprite>());
+        ui.m_AutoUseMedicalOn = Mark("AutoUseMedicalOn", panel);
+        ui.m_AutoUseMedicalOff = Mark("AutoUseMedicalOff", panel);
     }
 
     static void BattleMap(GameObject panel, LevelController levels)
@@ -223,11 +228,11 @@ public static class Scenes
         for (int i = 0; i < 20; i++)
         {
             MissionRender mr = Add<MissionRender>("Mission" + (i + 1), grid);
-            mr.m_Stars = Gos("Star", mr.gameObject, 3);
+            mr.m_Stars = Gos("Star", mr.gameObject, 3, false);
             lc.m_Levels[i] = Wire(mr).gameObject;
         }
-        lc.m_PrePageBtn = Go("PrePage", panel);
-        lc.m_NextPageBtn = Go("NextPage", panel);
+        lc.m_PrePageBtn = Mark("PrePage", panel);
+        lc.m_NextPageBtn = Mark("NextPage", panel);
 
         BattleReward br = Add<BattleReward>("BattleReward", panel);
         lc.m_BattleReward = br;
@@ -250,6 +255,16 @@ public static class Scenes
         wc.weaponGrid = Add<UIGrid>("Grid", panel);
         wc.weaponRender = Wire(Add<WeaponRender>("Weapon", wc.weaponGrid.gameObject)).gameObject;
         wc.guns = Models("Gun", Go("Guns", panel));
+        wc.btnGoldBuy = Mark("btnGoldBuy", panel);
+        wc.lbl_buyGoldMoney = Add<UILabel>("lbl_buyGoldMoney", wc.btnGoldBuy);
+        wc.btnSilverBuy = Mark("btnSilverBuy", panel);
+        wc.lbl_buySilverMoney = Add<UILabel>("lbl_buySilverMoney", wc.btnSilverBuy);
+        wc.btnUpgrade = Mark("btnUpgrade", panel);
+        wc.btnGoldUpgrade = Mark("btnGoldUpgrade", wc.btnUpgrade);
+        wc.lbl_upGoldMoney = Add<UILabel>("lbl_upGoldMoney", wc.btnGoldUpgrade);
+        wc.lbl_upLine = Add<UILabel>("lbl_upLine", wc.btnUpgrade);
+        wc.btnSilverUpgrade = Mark("btnSilverUpgrade", wc.btnUpgrade);
+        wc.lbl_upSilverMoney = Add<UILabel>("lbl_upSilverMoney", wc.btnSilverUpgrade);
         Wire(wc);
     }
 
@@ -257,7 +272,7 @@ public static class Scenes
     {
         WeaponUpgradeUI up = panel.AddComponent<WeaponUpgradeUI>();
         up.guns = Models("Gun", Go("Guns", panel));
-        GameObject suc = Go("UpSucPanel", panel, false);
+        GameObject suc = Mark("UpSucPanel", panel, false);
         suc.AddComponent<WeaponUpSucController>().m_Stars = Gos("Star", suc, 5);
         up.m_UpSucPanel = suc;
         Wire(up);
@@ -273,20 +288,20 @@ public static class Scenes
             prefabs.Add(Managers.Data.GetProItem(id).prefab);
         GameObject models = Go("Models", panel);
         GameObject intros = Go("Intros", panel);
-        shop.m_Items = prefabs.ConvertAll(p => Go(p, models)).ToArray();
-        shop.m_Intros = prefabs.ConvertAll(p => Go(p, intros)).ToArray();
+        shop.m_Items = prefabs.ConvertAll(p => Mark(p, models)).ToArray();
+        shop.m_Intros = prefabs.ConvertAll(p => Mark(p, intros)).ToArray();
         Wire(shop);
     }
 
     static void BagPanel(GameObject panel)
     {
         BagUIController bag = panel.AddComponent<BagUIController>();
-        bag.m_InfoPanel = Go("InfoPanel", panel);
+        bag.m_InfoPanel = Mark("InfoPanel", panel, false);
         Wire(bag, bag.m_InfoPanel);
         bag.m_MaterialSelect = Add<UISprite>("MaterialSelect", panel);
         bag.m_WeaponSelect = Add<UISprite>("WeaponSelect", panel);
-        bag.m_PrePageBtn = Go("PrePage", panel);
-        bag.m_NextPageBtn = Go("NextPage", panel);
+        bag.m_PrePageBtn = Mark("PrePage", panel);
+        bag.m_NextPageBtn = Mark("NextPage", panel);
         BagItemRender[] slots = Many<BagItemRender>("Slot", Go("Slots", panel), 32);
         foreach (BagItemRender slot in slots)
             Wire(slot).m_Controller = bag;
@@ -368,25 +383,26 @@ public static class Scenes
         hud.lbl_AddMoneyObj = Go("AddMoney", h, false);
         hud.lbl_AddMoneyCount = Add<UILabel>("Count", hud.lbl_AddMoneyObj);
         hud.lbl_AddMoneyIcon = Add<UISprite>("Icon", hud.lbl_AddMoneyObj);
-        hud.sp_headShoot = Go("HeadShoot", h, false);
+        hud.sp_headShoot = Mark("HeadShoot", h, false);
         hud.sp_headShoot.AddComponent<AudioSource>();
         hud.sp_headShoot.AddComponent<PlayAudioOnEnable>();
-        hud.enemyHpBar = Add<UISlider>("EnemyHpBar", h, false);
-        hud.sp_win = Go("Win", h, false);
-        hud.sp_loss = Go("Loss", h, false);
-        hud.lossPanel = Go("LossPanel", root, false);
-        hud.winPanel = WinPanel(Go("WinPanel", root, false));
-        hud.stars = Many<UISprite>("Star", hud.winPanel, 3);
-        hud.settingPanel = Go("SettingPanel", root, false);
+        hud.enemyHpBar = Mark("EnemyHpBar", h, false).AddComponent<UISlider>();
+        hud.sp_win = Mark("Win", h, false);
+        hud.sp_loss = Mark("Loss", h, false);
+        hud.lossPanel = Mark("LossPanel", root, false);
+        hud.winPanel = WinPanel(Mark("WinPanel", root, false));
+        hud.settingPanel = Mark("SettingPanel", root, false);
         hud.sensitivity = Add<UISlider>("Sensitivity", hud.settingPanel);
+        hud.sensitivity.onChange = hud.OnSensitivityChg;
         hud.volume = Add<UISlider>("Volume", hud.settingPanel);
-        hud.m_AutoUseMedicalOn = Go("AutoUseMedicalOn", hud.settingPanel);
-        hud.m_AutoUseMedicalOff = Go("AutoUseMedicalOff", hud.settingPanel);
+        hud.volume.onChange = hud.OnVolumeChg;
+        hud.m_AutoUseMedicalOn = Mark("AutoUseMedicalOn", hud.settingPanel);
+        hud.m_AutoUseMedicalOff = Mark("AutoUseMedicalOff", hud.settingPanel);
         hud.touchLook = Add<vp_UITouchLook>("TouchLook", h);
         hud.lbl_msg = Add<UILabel>("Message", h, false);
-        hud.sniper_crosshair = Go("SniperCrosshair", h, false);
-        hud.m_AddMedicalEffect = Go("AddMedicalEffect", h, false);
-        hud.m_PickUpDelayObj = Go("PickUpDelay", h, false);
+        hud.sniper_crosshair = Mark("SniperCrosshair", h, false);
+        hud.m_AddMedicalEffect = Mark("AddMedicalEffect", h, false);
+        hud.m_PickUpDelayObj = Mark("PickUpDelay", h, false);
         hud.m_PickUpDelayIcon = Add<UISprite>("Icon", hud.m_PickUpDelayObj);
         hud.weapon2 = Go("Weapon2", h);
         hud.weapon3 = Go("Weapon3", h);
@@ -394,10 +410,10 @@ public static class Scenes
         hud.weaponPic2 = Add<UISprite>("Pic", hud.weapon2);
         hud.weaponAmmo3 = Add<UILabel>("Ammo", hud.weapon3);
         hud.weaponPic3 = Add<UISprite>("Pic", hud.weapon3);
-        hud.m_WeaponBuyBullet1 = Go("BuyBullet1", h, false);
+        hud.m_WeaponBuyBullet1 = Mark("BuyBullet1", h, false);
         hud.m_WeaponBuyCost1 = Add<UILabel>("Cost", hud.m_WeaponBuyBullet1);
         hud.m_WeaponBuyAdd1 = Add<UILabel>("Add", hud.m_WeaponBuyBullet1);
-        hud.m_WeaponBuyBullet2 = Go("BuyBullet2", h, false);
+        hud.m_WeaponBuyBullet2 = Mark("BuyBullet2", h, false);
         hud.m_WeaponBuyCost2 = Add<UILabel>("Cost", hud.m_WeaponBuyBullet2);
         hud.m_WeaponBuyAdd2 = Add<UILabel>("Add", hud.m_WeaponBuyBullet2);
         hud.m_Legendary = Gos("Legendary", h, 6, false);

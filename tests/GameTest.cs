@@ -30,6 +30,15 @@ public abstract class GameTest : IDisposable
 
     protected static List<string> Screen() { return Program.Screen(); }
 
+    /// <summary>The first T in the scene, shown or not.</summary>
+    protected static T Find<T>()
+    {
+        foreach (GameObject go in Host.SceneObjects())
+            foreach (T c in go.GetComponents<T>())
+                return c;
+        return default(T);
+    }
+
     protected static void AssertShows(string line)
     {
         Assert.Contains(line, Screen());

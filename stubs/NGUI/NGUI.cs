@@ -17,7 +17,24 @@ public class UISprite : MonoBehaviour
 
 public class UISlider : MonoBehaviour
 {
-    public float value;
+    [SerializeField] float mValue = 1f;
+
+    /// <summary>Called with the new value whenever it changes; the scene wires it.</summary>
+    public System.Action<float> onChange;
+
+    public float value
+    {
+        get { return mValue; }
+        set
+        {
+            value = Mathf.Clamp01(value);
+            if (mValue == value)
+                return;
+            mValue = value;
+            if (onChange != null)
+                onChange(value);
+        }
+    }
 }
 
 public class UIScrollView : MonoBehaviour
