@@ -296,12 +296,12 @@ public static class Scenes
     static void BagPanel(GameObject panel)
     {
         BagUIController bag = panel.AddComponent<BagUIController>();
-        bag.m_InfoPanel = Mark("InfoPanel", panel, false);
-        Wire(bag, bag.m_InfoPanel);
-        bag.m_MaterialSelect = Add<UISprite>("MaterialSelect", panel);
-        bag.m_WeaponSelect = Add<UISprite>("WeaponSelect", panel);
+        bag.m_MaterialSelect = Mark("MaterialSelect", panel).GetComponent<UISprite>();
+        bag.m_WeaponSelect = Mark("WeaponSelect", panel).GetComponent<UISprite>();
         bag.m_PrePageBtn = Mark("PrePage", panel);
         bag.m_NextPageBtn = Mark("NextPage", panel);
+        bag.m_InfoPanel = Mark("InfoPanel", panel, false);
+        Wire(bag, bag.m_InfoPanel);
         BagItemRender[] slots = Many<BagItemRender>("Slot", Go("Slots", panel), 32);
         foreach (BagItemRender slot in slots)
             Wire(slot).m_Controller = bag;
