@@ -1,0 +1,55 @@
+using ChartboostSDK;
+using GoogleMobileAds.Api;
+using Xunit;
+
+public class AdTests : GameTest
+{
+    [Fact]
+    public void TheMenuShowsTheBannerAndAnInterstitialTakesItsPlace()
+    {
+        Assert.True(ADManager.self.bannerView.loaded);
+        InterstitialAd shown = ADManager.self.interstitial;
+        ADManager.self.ShowInterstitial();
+        Assert.Equal(1, shown.timesShown);
+        Assert.Null(ADManager.self.bannerView);
+        // None is loaded now: the next call only asks for another.
+        ADManager.self.ShowInterstitial();
+        Assert.Equal(1, shown.timesShown);
+        Assert.NotSame(shown, ADManager.self.interstitial);
+        Assert.True(ADManager.self.interstitial.IsLoaded());
+    }
+
+    [Fact]
+    public void AReportedAdMobVideoGrants500GoldInTheRewardPanel()
+    {
+        int shown = RewardBasedVideoAd.Instance.timesShown;
+        Do("GoogleShopItem#2.Buy");
+        Assert.Equal(shown + 1, RewardBasedVideoAd.Instance.timesShown);
+        RewardBasedVideoAd.Instance.RaiseAdRewarded(new Reward());
+        Assert.Equal(1000, Managers.Player.money);
+        Assert.True(MainUI.m_Instance.m_RewardDetailPanel.activeSelf);
+        AssertShows("MainUI/RewardDetailPanel/Grid/Reward/m_RewardNum = +500");
+    }
+
+    [Fact]
+    public void AReportedChartboostVideoGrants5000Silver()
+    {
+        Do("GoogleShopItem#1.Buy");
+        Assert.Contains("RewardedVideo Item Store", Chartboost.shown);
+        Chartboost.RaiseDidCompleteRewardedVideo(CBLocation.ItemStore, 0);
+        Assert.Equal(5000, Managers.Player.silver);
+        AssertShows("MainUI/RewardDetailPanel/Grid/Reward/m_RewardName = Silver");
+    }
+
+    [Fact]
+    public void AVideoShownAndNotReportedGrantsNothing()
+    {
+        int shown = RewardBasedVideoAd.Instance.timesShown;
+        Do("MainUI.OnGetAdReward", "wait=2", "GoogleShopItem#2.Buy", "GoogleShopItem#2.Buy", "wait=2");
+        // The second tap within a second starts nothing; the first loaded the next video.
+        Assert.Equal(shown + 1, RewardBasedVideoAd.Instance.timesShown);
+        Assert.Equal(500, Managers.Player.money);
+        Assert.Equal(0, Managers.Player.silver);
+        Assert.False(MainUI.m_Instance.m_RewardDetailPanel.activeSelf);
+    }
+}
