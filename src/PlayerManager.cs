@@ -469,10 +469,9 @@ public class PlayerManager : MonoBehaviour,IGameManager {
 		}
 		else if(currExp > Managers.Data.m_PlayerLevel[playerLevel-1].needExp) 
 		{
-			playerLevel += 1;
-			// playerLevel has already risen, so this subtracts the need of the new level, not of
-			// the one just completed.
+			// The need of the level just completed is taken before playerLevel rises.
 			currExp -= Managers.Data.m_PlayerLevel [playerLevel - 1].needExp;
+			playerLevel += 1;
 			AddPlayerExp (0);
 		}
 	}

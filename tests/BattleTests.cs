@@ -159,7 +159,7 @@ public class BattleTests : GameTest
         Assert.Equal(new[] { 1, 1, 1 }, Managers.Player.GetCurrentLevelInfo("A", 1).lastStar);
         Assert.True(Managers.Player.GetPlayerRecord((int)PlayerRecord.BattleTime) >= 1);
         Assert.Equal(2, Managers.Player.playerLevel);
-        Assert.Equal(70, Managers.Player.currExp);
+        Assert.Equal(170, Managers.Player.currExp);
         Do("wait=1");
         Assert.True(win.m_BackBtn.activeSelf && win.m_NextLevelBtn.activeSelf && win.m_RestartBtn.activeSelf);
         Assert.Equal(ads + 1, ADManager.self.interstitial.timesShown);
@@ -169,7 +169,7 @@ public class BattleTests : GameTest
 
         Do("PlayingUI.ReturnToMenu", "wait=0.1");
         AssertShows("MainUI/Header/m_PlayerLevel = LV:2");
-        AssertShows("MainUI/Header/m_Exp = 70/200");
+        AssertShows("MainUI/Header/m_Exp = 170/200");
         AssertShows("MainUI/Header/m_CurrHP = 120");
     }
 
