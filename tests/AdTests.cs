@@ -29,6 +29,11 @@ public class AdTests : GameTest
         Assert.Equal(1000, Managers.Player.money);
         Assert.True(MainUI.m_Instance.m_RewardDetailPanel.activeSelf);
         AssertShows("MainUI/RewardDetailPanel/Grid/Reward/m_RewardNum = +500");
+
+        // The menu of the first run unhooked itself when it went: one grant per video.
+        Restart();
+        RewardBasedVideoAd.Instance.RaiseAdRewarded(new Reward());
+        Assert.Equal(1500, Managers.Player.money);
     }
 
     [Fact]
