@@ -108,7 +108,7 @@ public static class Scenes
         data.playerLevelXML = table("playerLevel.xml");
         data.googleShopXML = table("googleShop.xml");
         // A weapon's magazine and its rounds, one per weapon id.
-        int weapons = CountRows(data.weaponXML.text);
+        int weapons = WeaponCount(data.weaponXML.text);
         data.weaponTypes = new vp_UnitBankType[weapons];
         data.bulletTypes = new vp_UnitType[weapons];
         for (int i = 0; i < weapons; i++)
@@ -124,7 +124,7 @@ public static class Scenes
     }
 
     /// <summary>The number of weapon ids: one more than the highest id in the weapon table.</summary>
-    static int CountRows(string weaponXml)
+    static int WeaponCount(string weaponXml)
     {
         System.Xml.XmlDocument xml = new System.Xml.XmlDocument();
         xml.LoadXml(weaponXml);
@@ -146,8 +146,10 @@ public static class Scenes
             Wire(Add<GoogleShopItem>("GoogleShop" + id, ui.m_FirstPanel)).m_ItemId = id;
 
         ui.m_HeadPanel = Mark("HeadPanel", root, false);
-        foreach (string select in new[] { "itemSelect", "weaponSelect", "shopSelect", "missionSelect" })
-            typeof(MainUI).GetField(select).SetValue(ui, Mark(select, ui.m_HeadPanel, false));
+        ui.itemSelect = Mark("itemSelect", ui.m_HeadPanel, false);
+        ui.weaponSelect = Mark("weaponSelect", ui.m_HeadPanel, false);
+        ui.shopSelect = Mark("shopSelect", ui.m_HeadPanel, false);
+        ui.missionSelect = Mark("missionSelect", ui.m_HeadPanel, false);
 
         ui.msgPanel = Mark("MsgPanel", root, false);
         ui.lbl_msg = Add<UILabel>("lbl_msg", ui.msgPanel);

@@ -28,23 +28,21 @@ namespace GoogleMobileAds.Api
 
     public class BannerView
     {
-        public readonly string adUnitId;
         public bool loaded;
         public bool destroyed;
 
-        public BannerView(string adUnitId, AdSize size, AdPosition position) { this.adUnitId = adUnitId; }
+        public BannerView(string adUnitId, AdSize size, AdPosition position) { }
         public void LoadAd(AdRequest request) { loaded = true; }
         public void Destroy() { destroyed = true; }
     }
 
-    public class InterstitialAd
+    /// <summary>A full-screen ad: ready once loaded, used up by a show.</summary>
+    public abstract class FullScreenAd
     {
-        public readonly string adUnitId;
         bool m_Loaded;
         public int timesShown;
 
-        public InterstitialAd(string adUnitId) { this.adUnitId = adUnitId; }
-        public void LoadAd(AdRequest request) { m_Loaded = true; }
+        protected void Load() { m_Loaded = true; }
         public bool IsLoaded() { return m_Loaded; }
 
         public void Show()
@@ -56,24 +54,19 @@ namespace GoogleMobileAds.Api
         }
     }
 
-    public class RewardBasedVideoAd
+    public class InterstitialAd : FullScreenAd
+    {
+        public InterstitialAd(string adUnitId) { }
+        public void LoadAd(AdRequest request) { Load(); }
+    }
+
+    public class RewardBasedVideoAd : FullScreenAd
     {
         public static readonly RewardBasedVideoAd Instance = new RewardBasedVideoAd();
 
-        bool m_Loaded;
-        public int timesShown;
         public event EventHandler<Reward> OnAdRewarded;
 
-        public void LoadAd(AdRequest request, string adUnitId) { m_Loaded = true; }
-        public bool IsLoaded() { return m_Loaded; }
-
-        public void Show()
-        {
-            if (!m_Loaded)
-                return;
-            m_Loaded = false;
-            timesShown++;
-        }
+        public void LoadAd(AdRequest request, string adUnitId) { Load(); }
 
         /// <summary>For tests only: the service reports the video watched to its end.</summary>
         public void RaiseAdRewarded(Reward reward)

@@ -165,8 +165,6 @@ public class TweenPosition : UITweener
 
 public class TweenScale : UITweener
 {
-    public Vector3 from = Vector3.one;
-    public Vector3 to = Vector3.one;
 }
 
 /// <summary>Pulls the object's position to target, faster with more strength, then disables itself.</summary>

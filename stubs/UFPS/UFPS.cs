@@ -120,7 +120,7 @@ public class vp_FPPlayerEventHandler : MonoBehaviour
     }
 
     /// <summary>Wields the weapon of that index, showing its object alone.</summary>
-    public void Wield(int index)
+    void Wield(int index)
     {
         m_Index = index;
         vp_FPWeaponShooter[] weapons = GetComponentsInChildren<vp_FPWeaponShooter>(true);
@@ -151,7 +151,7 @@ public class vp_FPPlayerEventHandler : MonoBehaviour
 
     /// <summary>Spends a loaded round of the wielded weapon, reloading from the spare ones first
     /// when it is empty.</summary>
-    public bool Fire()
+    bool Fire()
     {
         vp_PlayerInventory.UnitBank bank = Bank();
         if (bank == null)
@@ -226,7 +226,7 @@ public class vp_PlayerInventory : MonoBehaviour
         return true;
     }
 
-    public int GetUnitCount(vp_UnitType type)
+    internal int GetUnitCount(vp_UnitType type)
     {
         int n;
         return type != null && m_Units.TryGetValue(type, out n) ? n : 0;

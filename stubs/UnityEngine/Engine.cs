@@ -14,7 +14,6 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static double timeAsDouble { get; private set; }
-        public static float time { get { return (float)timeAsDouble; } }
         public static float timeSinceLevelLoad { get; internal set; }
 
         internal static void Advance(float dt)
@@ -38,7 +37,6 @@ namespace UnityEngine
         internal static readonly List<string> errors = new List<string>();
 
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
         public static void LogError(object message)
         {
             errors.Add(message + "");
@@ -47,18 +45,18 @@ namespace UnityEngine
         public static void LogException(Exception e) { LogError(e); }
     }
 
-    public enum RuntimePlatform { LinuxPlayer, Android, IPhonePlayer }
+    public enum RuntimePlatform { LinuxPlayer, Android }
 
     public static class Application
     {
         internal static bool quit;
-        internal static string openedURL;
 
         public static string persistentDataPath { get; internal set; }
         public static string version { get { return "1.0"; } }
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
         public static void Quit() { quit = true; }
-        public static void OpenURL(string url) { openedURL = url; }
+        /// <summary>Opens nothing: there is no browser or store here.</summary>
+        public static void OpenURL(string url) { }
     }
 
     public static class SleepTimeout
@@ -137,7 +135,7 @@ namespace UnityEngine
         public void Play() { isPlaying = true; }
     }
 
-    public enum KeyCode { None = 0, Return = 13, Escape = 27, Space = 32 }
+    public enum KeyCode { None = 0, Escape = 27 }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
@@ -151,16 +149,16 @@ namespace UnityEngine
 
     public static class Input
     {
-        // Keys and buttons pressed for this frame only; axes, touches and mouse buttons hold until
-        // the host changes them.
+        // Keys and buttons pressed for this frame only; axes and touches hold until the host
+        // changes them.
         internal static readonly HashSet<string> down = new HashSet<string>();
         internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         internal static readonly List<Touch> touches = new List<Touch>();
-        internal static readonly HashSet<int> mouseButtons = new HashSet<int>();
 
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key.ToString()); }
         public static bool GetButtonDown(string buttonName) { return down.Contains(buttonName); }
-        public static bool GetMouseButton(int button) { return mouseButtons.Contains(button); }
+        /// <summary>As on a phone, a touch holds the left button.</summary>
+        public static bool GetMouseButton(int button) { return button == 0 && touches.Count > 0; }
         public static float GetAxis(string axisName)
         {
             float v;
@@ -176,7 +174,6 @@ namespace UnityEngine
             down.Clear();
             axes.Clear();
             touches.Clear();
-            mouseButtons.Clear();
         }
     }
 

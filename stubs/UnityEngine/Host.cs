@@ -18,7 +18,6 @@ namespace UnityEngine
             Input.Reset();
             Debug.errors.Clear();
             Application.quit = false;
-            Application.openedURL = null;
             Application.persistentDataPath = dataPath;
             System.IO.Directory.CreateDirectory(dataPath);
             Screen.width = 1280;
@@ -39,7 +38,6 @@ namespace UnityEngine
 
         public static string ActiveScene { get { return World.activeScene; } }
         public static bool QuitRequested { get { return Application.quit; } }
-        public static string OpenedURL { get { return Application.openedURL; } }
         public static IList<string> Errors { get { return Debug.errors; } }
 
         /// <summary>The live objects of the scene, in creation order.</summary>
