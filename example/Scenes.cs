@@ -230,7 +230,8 @@ public static class Scenes
         for (int i = 0; i < 20; i++)
         {
             MissionRender mr = Add<MissionRender>("Mission" + (i + 1), grid);
-            mr.m_Stars = Gos("Star", mr.gameObject, 3, false);
+            mr.m_Pass = Mark("m_Pass", mr.gameObject);
+            mr.m_Stars = Gos("Star", mr.m_Pass, 3, false);
             lc.m_Levels[i] = Wire(mr).gameObject;
         }
         lc.m_PrePageBtn = Mark("PrePage", panel);

@@ -17,6 +17,12 @@ public class GoogleShopItem : MonoBehaviour
     GoogleShopVo gsv;
     public void Start()
     {
+        gsv = Managers.Data.GetGoogleVoByID(m_ItemId);
+        if (gsv.rewardId == PlayerManager.goldId.ToString())
+            m_GoldNum.text = gsv.rewardNum;
+        else
+            m_SilverNum.text = gsv.rewardNum;
+        m_NeedMoney.text = gsv.needMoney.ToString();
     }
 
     public void Buy()

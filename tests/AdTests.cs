@@ -22,6 +22,9 @@ public class AdTests : GameTest
     [Fact]
     public void AReportedAdMobVideoGrants500GoldInTheRewardPanel()
     {
+        AssertShows("MainUI/FirstPanel/GoogleShop1/m_SilverNum = 5000");
+        AssertShows("MainUI/FirstPanel/GoogleShop2/m_GoldNum = 500");
+        AssertShows("MainUI/FirstPanel/GoogleShop2/m_NeedMoney = 0");
         int shown = RewardBasedVideoAd.Instance.timesShown;
         Do("GoogleShopItem#2.Buy");
         Assert.Equal(shown + 1, RewardBasedVideoAd.Instance.timesShown);

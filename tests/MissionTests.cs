@@ -61,6 +61,10 @@ public class MissionTests : GameTest
         AssertShows("MainUI/MissionListPanel/BattleReward/StarTip2 = 50%");
         AssertShows("MainUI/MissionListPanel/BattleReward/StarTip3 = 1");
         Assert.Equal(new[] { true, false, true }, Levels.m_BattleReward.m_Star.Select(s => s.gameObject.activeSelf));
+
+        // Factory 1, never played, shows no stars of Town 1.
+        Do("GroupName#2.ButtonSelected");
+        Assert.DoesNotContain(Screen(), l => l.StartsWith("MainUI/MissionListPanel/Missions/") && l.Contains("Star"));
     }
 
     [Fact]
