@@ -326,7 +326,9 @@ public static class Scenes
         Add<Camera>("UICamera", uiRoot).gameObject.AddComponent<UICamera>();
         mc.playingUI = Hud(Go("PlayingUI", uiRoot));
 
-        Vector3[] nodes = { new Vector3(1, 0, 0), new Vector3(-1, 0, 0), new Vector3(0, 0, 1) };
+        // The player stands at the origin facing +z: its shots meet the monster of the nearest
+        // node first, and the barrel before the third node's, all near enough to pick up drops.
+        Vector3[] nodes = { new Vector3(0, 0, 0.8f), new Vector3(0, 0, 1.1f), new Vector3(0, 0, 1.5f) };
         for (int i = 0; i < nodes.Length; i++)
         {
             GameObject node = Go("EnemySpawn" + (i + 1));
@@ -359,7 +361,7 @@ public static class Scenes
         }
 
         GameObject barrel = Explosive("Barrel", 3, 5f);
-        barrel.transform.position = new Vector3(0, 0, 2);
+        barrel.transform.position = new Vector3(0, 0, 1.3f);
     }
 
     static GameObject Explosive(string name, int shots, float radius)
@@ -422,7 +424,12 @@ public static class Scenes
         hud.m_Legendary = Gos("Legendary", h, 6, false);
         hud.m_EnemyDamages = Many<UILabel>("EnemyDamage", h, 4, false);
         foreach (UILabel damage in hud.m_EnemyDamages)
-            damage.gameObject.AddComponent<TweenPosition>().enabled = false;
+        {
+            TweenPosition tween = damage.gameObject.AddComponent<TweenPosition>();
+            tween.enabled = false;
+            GameObject label = damage.gameObject;
+            tween.onFinished = () => hud.EnemyDamageEffectFinish(label);
+        }
         Wire(hud, h);
         return hud;
     }
@@ -480,8 +487,8 @@ public static class Scenes
         {
             HideBody stage = new HideBody();
             stage.blood = blood[i];
-            stage.bodyPart = new List<GameObject> { Go("Body_" + stages[i], go, i == 0) };
-            stage.effectPart = new List<GameObject> { Go("Blood_" + stages[i], go, false) };
+            stage.bodyPart = new List<GameObject> { Mark("Body_" + stages[i], go, i == 0) };
+            stage.effectPart = new List<GameObject> { Mark("Blood_" + stages[i], go, false) };
             enemy.m_HideBody.Add(stage);
             enemy.m_WholeHideBody.Add(stage.bodyPart[0]);
         }

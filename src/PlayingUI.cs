@@ -822,10 +822,10 @@ public class PlayingUI : MonoBehaviour {
             tp_msg.ResetToBeginning();
         }
 
-        // This stops every coroutine on this component, including pending win or loss panel and
-        // money total coroutines.
-        StopAllCoroutines();
-        StartCoroutine(SysMsgFade());
+        // Only the earlier fade stops, so a pending win or loss panel and the money totals go on.
+        if (m_SysMsgFade != null)
+            StopCoroutine(m_SysMsgFade);
+        m_SysMsgFade = StartCoroutine(SysMsgFade());
     }
 
     /// <summary>
@@ -849,6 +849,7 @@ public class PlayingUI : MonoBehaviour {
 
     private TweenAlpha ta_msg;
     private TweenPosition tp_msg;
+    private Coroutine m_SysMsgFade;
 
     /// <summary>
     /// Listeners are tied to enable state so a disabled HUD receives no events.

@@ -48,7 +48,7 @@ public class BattleTests : GameTest
         List<HealthScript> enemies = Enemies();
         Assert.Equal(new[] { "Zombie01(Clone)", "Zombie02(Clone)" }, enemies.Select(e => e.name));
         Assert.Equal(new[] { 100f, 150f }, enemies.Select(e => e.maxHealth));
-        Assert.Equal(new Vector3(1, 0, 0), enemies[0].transform.position);
+        Assert.Equal(new Vector3(0, 0, 0.8f), enemies[0].transform.position);
         Assert.Equal(15f, enemies[1].GetComponent<GunScript>().bulletObject.GetComponent<BulletScript>().damage);
         AssertShows("Enemy_info(Clone)/HP = Zombie\\n100%");
         Do("GunScript#2.Shoot=Player", "wait=0.1");
@@ -59,17 +59,23 @@ public class BattleTests : GameTest
     public void HitsShowTheEnemysStateAndKillsCountSpawnAndStreak()
     {
         EnterBattle();
-        HealthScript zombie = Enemies()[0];
         Do("HealthScript.Damage=60");
         Assert.True(Hud.enemyHpBar.gameObject.activeSelf);
         Assert.Equal(0.4f, Hud.enemyHpBar.value, 3);
         AssertShows("UI Root/PlayingUI/HUD/EnemyDamage1 = -60");
         AssertShows("Enemy_info(Clone)/HP = Zombie\\n40%");
-        Assert.Equal(new[] { false, true, false }, new[] { "Whole", "Hurt", "Torn" }.Select(s => zombie.transform.Find("Body_" + s).gameObject.activeSelf));
+        AssertShows("Zombie01(Clone)/Body_Hurt [Body_Hurt]");
+        Assert.DoesNotContain("Zombie01(Clone)/Body_Whole [Body_Whole]", Screen());
+        Do("HealthScript.Damage=20");
+        AssertShows("Zombie01(Clone)/Body_Torn [Body_Torn]");
+        AssertShows("UI Root/PlayingUI/HUD/EnemyDamage2 = -20");
         Do("wait=2.1");
         Assert.False(Hud.enemyHpBar.gameObject.activeSelf);
+        // Each damage number hides when its tween ends, free for the next hits.
+        Assert.DoesNotContain(Screen(), l => l.Contains("EnemyDamage"));
 
         Kill();
+        AssertShows("UI Root/PlayingUI/HUD/EnemyDamage1 = -1000");
         AssertShows("UI Root/PlayingUI/HUD/lbl_killNum = 1/3");
         Assert.Equal(1, Shown(Hud.m_Legendary));
         Assert.Equal(new[] { "Zombie02(Clone)", "Boss01(Clone)" }, Enemies().Select(e => e.name));
@@ -135,12 +141,17 @@ public class BattleTests : GameTest
     [Fact]
     public void AWinRecordsTheBattleGrantsTheRewardsAndRaisesThePlayer()
     {
+        int gold = Managers.Player.money;
         EnterBattle();
         int ads = ADManager.self.interstitial.timesShown;
+        Do("PlayingUI.OnSetNextWeapon");
         Kill();
         Kill(true);
         Kill();
         Assert.True(Hud.sp_win.activeSelf);
+        // A message during the wait leaves the win panel to come.
+        Do("PlayingUI.OnBuyBullet");
+        AssertShows("UI Root/PlayingUI/HUD/Message = + 30 ammo");
         Assert.Equal(1, Managers.Player.GetPlayerRecord("zombie1"));
         Assert.Equal(1, Managers.Player.GetPlayerRecord("boss1"));
         Assert.Equal(1, Managers.Player.GetPlayerRecord((int)PlayerRecord.ShootHead));
@@ -163,8 +174,8 @@ public class BattleTests : GameTest
         Do("wait=1");
         Assert.True(win.m_BackBtn.activeSelf && win.m_NextLevelBtn.activeSelf && win.m_RestartBtn.activeSelf);
         Assert.Equal(ads + 1, ADManager.self.interstitial.timesShown);
-        // 500 of the day, 100 + 300 for the time and headshot stars, 50 normal, and the drops.
-        Assert.True(Managers.Player.money >= 950);
+        // 100 + 300 for the time and headshot stars, 50 normal, the gold picked up, less 120 for the bullets.
+        Assert.Equal(gold + 450 + int.Parse(Hud.m_GetMoney.text) - 120, Managers.Player.money);
         Assert.True(Managers.Player.m_Fragment[4001].num >= 2 && Managers.Player.GetOtherItem(PlayerManager.genageId).num >= 1);
 
         Do("PlayingUI.ReturnToMenu", "wait=0.1");
@@ -208,12 +219,11 @@ public class BattleTests : GameTest
         AssertShows("UI Root/PlayingUI/HUD/lbl_killNum = 2/3");
         Assert.Equal(new[] { "Boss01(Clone)" }, Enemies().Select(e => e.name));
 
+        // The boss stands behind the barrel: the pistol's shots meet the barrel.
         GameObject barrel = Host.SceneObjects().Find(go => go.name == "Barrel");
-        barrel.SendMessage("OnShoot");
-        barrel.SendMessage("OnShoot");
-        Assert.Single(Enemies());
-        barrel.SendMessage("OnShoot");
-        Do("wait=0.1");
+        Do("key=Attack", "wait=0.3", "key=Attack", "wait=0.3");
+        Assert.Equal(400f, Enemies()[0].health);
+        Do("key=Attack", "wait=0.1");
         Assert.False(barrel.activeSelf);
         Assert.Empty(Enemies());
         Assert.True(Hud.sp_win.activeSelf);
@@ -225,7 +235,7 @@ public class BattleTests : GameTest
         EnterBattle();
         Do("PlayingUI.OnSetNextWeapon");
         for (int i = 0; i < 10; i++)
-            Do("key=Attack");
+            Do("key=Attack", "wait=0.2");
         Do("wait=0.1");
         vp_FPPlayerEventHandler events = Player.GetComponent<vp_FPPlayerEventHandler>();
         Assert.Equal(0, events.CurrentWeaponAmmoCount.Get() + events.CurrentWeaponClipCount.Get());
@@ -270,8 +280,13 @@ public class BattleTests : GameTest
         Do("PlayingUI.OnSetNextWeapon", "wait=0.1");
         vp_FPWeaponShooter pistol = Player.transform.Find("Weapon0").GetComponent<vp_FPWeaponShooter>();
         Assert.True(pistol.gameObject.activeSelf && !sniper.gameObject.activeSelf);
-        Assert.Equal(0.18f, pistol.ProjectileFiringRate);
-        Assert.Equal(15f, pistol.ProjectilePrefab.GetComponent<vp_FXBullet>().Damage);
+        // The pistol at level 2 takes 15 off the nearest monster, no faster than once in 0.18 s.
+        HealthScript target = Enemies()[0];
+        float hp = target.health;
+        Do("key=Attack", "key=Attack", "key=Attack");
+        Assert.Equal(hp - 15, target.health);
+        Do("wait=0.2", "key=Attack");
+        Assert.Equal(hp - 30, target.health);
     }
 
     [Fact]

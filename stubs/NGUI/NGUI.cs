@@ -85,12 +85,15 @@ public static class NGUITools
     }
 }
 
-/// <summary>Runs from 0 to 1 over duration after delay (or back), then disables itself.</summary>
+/// <summary>Runs from 0 to 1 over duration after delay (or back), then disables itself and
+/// calls onFinished.</summary>
 public class UITweener : MonoBehaviour
 {
     public float duration = 1f;
     public float delay;
     public float factor;
+    /// <summary>Called once each time the tween reaches its end; the scene wires it.</summary>
+    public System.Action onFinished;
     int m_Direction = 1;
     float m_Waited;
 
@@ -119,7 +122,11 @@ public class UITweener : MonoBehaviour
         }
         factor = Mathf.Clamp01(factor + m_Direction * (duration > 0 ? dt / duration : 1f));
         if (factor == (m_Direction > 0 ? 1f : 0f))
+        {
             enabled = false;
+            if (onFinished != null)
+                onFinished();
+        }
     }
 
     protected static T Begin<T>(GameObject go, float duration) where T : UITweener

@@ -150,17 +150,21 @@ public class vp_FPPlayerEventHandler : MonoBehaviour
     }
 
     /// <summary>Spends a loaded round of the wielded weapon, reloading from the spare ones first
-    /// when it is empty.</summary>
+    /// when it is empty, and fires it if the weapon is ready.</summary>
     bool Fire()
     {
         vp_PlayerInventory.UnitBank bank = Bank();
         if (bank == null)
+            return false;
+        vp_FPWeaponShooter shooter = GetComponentsInChildren<vp_FPWeaponShooter>(true)[m_Index - 1];
+        if (!shooter.Ready())
             return false;
         if (bank.count == 0)
             Inventory.Reload(bank);
         if (bank.count == 0)
             return false;
         bank.count--;
+        shooter.Fire(transform.rotation);
         Attack.TryStart(true);
         Attack.TryStop(true);
         return true;
@@ -295,14 +299,40 @@ public static class vp_Utility
     }
 }
 
+/// <summary>A weapon: it fires its projectile no sooner than ProjectileFiringRate seconds after
+/// its last shot.</summary>
 public class vp_FPWeaponShooter : MonoBehaviour
 {
     public GameObject ProjectilePrefab;
     public float ProjectileFiringRate = 0.3f;
     public float ProjectileTapFiringRate = 0.1f;
+
+    double m_LastShot = double.NegativeInfinity;
+
+    internal bool Ready() { return Time.timeAsDouble - m_LastShot >= ProjectileFiringRate - 1e-4; }
+
+    /// <summary>The projectile leaves the weapon facing the given way.</summary>
+    internal void Fire(Quaternion facing)
+    {
+        m_LastShot = Time.timeAsDouble;
+        Instantiate(ProjectilePrefab, transform.position, facing);
+    }
 }
 
+/// <summary>A bullet: at once it hits the first collider straight ahead, which hears
+/// Damage(Damage) and OnShoot, and is gone.</summary>
 public class vp_FXBullet : MonoBehaviour
 {
     public float Damage = 1f;
+
+    void Awake()
+    {
+        RaycastHit hit;
+        if (Physics.Raycast(transform.position, transform.forward, out hit))
+        {
+            hit.collider.SendMessage("Damage", Damage, SendMessageOptions.DontRequireReceiver);
+            hit.collider.SendMessage("OnShoot", SendMessageOptions.DontRequireReceiver);
+        }
+        Destroy(gameObject);
+    }
 }

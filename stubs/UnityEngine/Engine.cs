@@ -218,9 +218,37 @@ namespace UnityEngine
         public static implicit operator LayerMask(int value) { return new LayerMask { value = value }; }
     }
 
+    public struct RaycastHit
+    {
+        public Collider collider;
+    }
+
     public static class Physics
     {
         public const int AllLayers = -1;
+        // A collider is taken as a sphere of this radius around its object.
+        const float ColliderRadius = 0.5f;
+
+        /// <summary>The nearest active collider the ray meets ahead of its origin; one the ray
+        /// starts inside is not met.</summary>
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
+        {
+            hitInfo = new RaycastHit();
+            direction = direction.normalized;
+            float nearest = float.MaxValue;
+            foreach (GameObject go in World.Objects(o => o.activeInHierarchy))
+                foreach (Collider c in go.GetComponents<Collider>())
+                {
+                    Vector3 to = go.transform.position - origin;
+                    float along = Vector3.Dot(to, direction);
+                    if (to.magnitude > ColliderRadius && along > 0 && (to - direction * along).magnitude <= ColliderRadius && along < nearest)
+                    {
+                        nearest = along;
+                        hitInfo.collider = c;
+                    }
+                }
+            return hitInfo.collider != null;
+        }
 
         /// <summary>The active colliders whose object lies within radius, on the masked layers.</summary>
         public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers)

@@ -195,6 +195,7 @@ namespace UnityEngine
         /// <summary>Runs the routine to its first yield now; the frame loop resumes it.</summary>
         public Coroutine StartCoroutine(IEnumerator routine) { return World.StartCoroutine(this, routine); }
         public void StopAllCoroutines() { World.StopCoroutines(this); }
+        public void StopCoroutine(Coroutine routine) { routine.done = true; }
     }
 
     public class Transform : Component, IEnumerable
