@@ -32,6 +32,7 @@ public class BattleTests : GameTest
     [Fact]
     public void TheBattleStartsWithTheHudAndTheLevelsMonsters()
     {
+        int gold = Owned(PlayerManager.goldId);
         EnterBattle();
         AssertShows("UI Root/PlayingUI/HUD/lbl_hp = 100/100");
         AssertShows("UI Root/PlayingUI/HUD/lbl_killNum = 0/3");
@@ -39,7 +40,7 @@ public class BattleTests : GameTest
         AssertShows("UI Root/PlayingUI/HUD/weaponAmmo1 = 12/999");
         AssertShows("UI Root/PlayingUI/HUD/Weapon2/Ammo = 5/5");
         AssertShows("UI Root/PlayingUI/HUD/Weapon2/Pic [weapon_2]");
-        AssertShows("UI Root/PlayingUI/HUD/playerMoney = 500");
+        AssertShows("UI Root/PlayingUI/HUD/playerMoney = " + gold);
         Assert.False(Hud.weapon3.activeSelf);
         vp_FPPlayerEventHandler events = Player.GetComponent<vp_FPPlayerEventHandler>();
         Assert.Equal(1, events.CurrentWeaponIndex.Get());
@@ -111,9 +112,15 @@ public class BattleTests : GameTest
     [Fact]
     public void ADelayedPickupNeedsThePlayerToStay()
     {
+        // Each zombie drops a fragment, which waits for the player to stay a second.
+        MonsterVo zombie1 = Managers.Data.monsters["zombie1"], zombie2 = Managers.Data.monsters["zombie2"];
+        zombie1.dropItems = new[] { 4001 };
+        zombie1.dropItemNums = new[] { 2 };
+        zombie2.dropItems = new[] { 4002 };
+        zombie2.dropItemNums = new[] { 1 };
+        zombie2.dropRatio = 100;
         EnterBattle();
-        GameObject prefab = Resources.Load<GameObject>("item/fragment");
-        ((GameObject)Object.Instantiate(prefab, Vector3.zero, Quaternion.identity)).GetComponent<ItemPickup>().Init(4001, 2);
+        Kill();
         Do("wait=0.5");
         Assert.True(Hud.m_PickUpDelayObj.activeSelf);
         Assert.InRange(Hud.m_PickUpDelayIcon.fillAmount, 0.4f, 0.6f);
@@ -122,16 +129,13 @@ public class BattleTests : GameTest
         AssertShows("UI Root/PlayingUI/HUD/AddItem/Count = +2");
         AssertShows("UI Root/PlayingUI/HUD/AddItem/Icon [icon_part1]");
 
-        GameObject left = (GameObject)Object.Instantiate(prefab, Vector3.zero, Quaternion.identity);
-        left.GetComponent<ItemPickup>().Init(4002, 1);
+        Kill();
         Do("wait=0.3");
         Player.transform.position = new Vector3(20, 0, 0);
         Do("wait=0.1");
         Assert.False(Hud.m_PickUpDelayObj.activeSelf);
-        Assert.True(left != null);
+        Assert.NotNull(Find<ItemPickup>());
 
-        Kill();
-        Kill();
         Kill();
         Do("wait=6.5");
         Assert.Equal(2, Managers.Player.m_Fragment[4001].num);
@@ -141,7 +145,7 @@ public class BattleTests : GameTest
     [Fact]
     public void AWinRecordsTheBattleGrantsTheRewardsAndRaisesThePlayer()
     {
-        int gold = Managers.Player.money;
+        Managers.Player.money = 500;
         EnterBattle();
         int ads = ADManager.self.interstitial.timesShown;
         Do("PlayingUI.OnSetNextWeapon");
@@ -174,8 +178,8 @@ public class BattleTests : GameTest
         Do("wait=1");
         Assert.True(win.m_BackBtn.activeSelf && win.m_NextLevelBtn.activeSelf && win.m_RestartBtn.activeSelf);
         Assert.Equal(ads + 1, ADManager.self.interstitial.timesShown);
-        // 100 + 300 for the time and headshot stars, 50 normal, the gold picked up, less 120 for the bullets.
-        Assert.Equal(gold + 450 + int.Parse(Hud.m_GetMoney.text) - 120, Managers.Player.money);
+        // 500, less 120 for the bullets, 100 + 300 for the time and headshot stars, 50 normal, and the gold picked up.
+        Assert.Equal(830 + int.Parse(Hud.m_GetMoney.text), Managers.Player.money);
         Assert.True(Managers.Player.m_Fragment[4001].num >= 2 && Managers.Player.GetOtherItem(PlayerManager.genageId).num >= 1);
 
         Do("PlayingUI.ReturnToMenu", "wait=0.1");
@@ -201,19 +205,20 @@ public class BattleTests : GameTest
     [Fact]
     public void MedkitsHealHalfGrenadesAndBarrelsBlowUpTheEnemiesNear()
     {
+        int medkits = Owned(PlayerManager.medicalId), grenades = Owned(PlayerManager.genageId);
         Managers.Player.AddItem(PlayerManager.medicalId, 2);
         Managers.Player.AddItem(PlayerManager.genageId, 1);
         EnterBattle();
         Do("PlayerDamageManager.DamagePlayer=70", "PlayingUI.OnUseMedical");
         AssertShows("UI Root/PlayingUI/HUD/lbl_hp = 80/100");
-        AssertShows("UI Root/PlayingUI/HUD/m_MediNum = 1");
+        AssertShows("UI Root/PlayingUI/HUD/m_MediNum = " + (medkits + 1));
         Do("PlayingUI.AutoUseMedical", "PlayerDamageManager.DamagePlayer=40");
         AssertShows("UI Root/PlayingUI/HUD/lbl_hp = 90/100");
-        Assert.Equal(0, Managers.Player.GetOtherItem(PlayerManager.medicalId).num);
+        Assert.Equal(medkits, Owned(PlayerManager.medicalId));
         Assert.Equal(1, PlayerPrefs.GetInt("AutoUseMedical"));
 
         Do("key=Genage");
-        AssertShows("UI Root/PlayingUI/HUD/m_GenageNum = 0");
+        AssertShows("UI Root/PlayingUI/HUD/m_GenageNum = " + grenades);
         Assert.Equal(2, Enemies().Count);
         Do("wait=2.1");
         AssertShows("UI Root/PlayingUI/HUD/lbl_killNum = 2/3");
@@ -232,6 +237,7 @@ public class BattleTests : GameTest
     [Fact]
     public void AnEmptyWeaponOffersBulletsForMoney()
     {
+        Managers.Player.money = 500;
         EnterBattle();
         Do("PlayingUI.OnSetNextWeapon");
         for (int i = 0; i < 10; i++)

@@ -83,37 +83,37 @@ public class ComponentTests : GameTest
         zoom.moveMin = new Vector3(-10, -10, -10);
         zoom.moveMax = new Vector3(10, 10, 10);
         zoom.gameObject.SetActive(true);
-        FingerGestures.RaisePinchMove(Vector2.zero, Vector2.zero, 0.5f);
+        FingerGestures.RaisePinchMove(new Vector2(), new Vector2(), 0.5f);
         Assert.Equal(1.5f, zoom.transform.localScale.x);
-        FingerGestures.RaisePinchMove(Vector2.zero, Vector2.zero, 5f);
+        FingerGestures.RaisePinchMove(new Vector2(), new Vector2(), 5f);
         Assert.Equal(2f, zoom.transform.localScale.x);
 
-        FingerGestures.RaiseDragBegin(Vector2.zero, Vector2.zero);
-        FingerGestures.RaiseDragMove(Vector2.zero, new Vector2(30, 5));
+        FingerGestures.RaiseDragBegin(new Vector2(), new Vector2());
+        FingerGestures.RaiseDragMove(new Vector2(), new Vector2(30, 5));
         Assert.Equal(new Vector3(30, 0, 5), zoom.transform.localPosition);
-        FingerGestures.RaiseDragEnd(Vector2.zero);
+        FingerGestures.RaiseDragEnd(new Vector2());
         Host.Run(1f);
         Assert.Equal(new Vector3(20, 0, 5), zoom.transform.localPosition);
         zoom.gameObject.SetActive(false);
-        FingerGestures.RaisePinchMove(Vector2.zero, Vector2.zero, -5f);
+        FingerGestures.RaisePinchMove(new Vector2(), new Vector2(), -5f);
         Assert.Equal(2f, zoom.transform.localScale.x);
     }
 
     [Fact]
     public void UIViewportFitsItsCameraToTheTwoCorners()
     {
-        Host.SetScreen(1000, 500);
+        // On the host's 1280x720 screen.
         Camera source = Make<Camera>("source");
         Camera cam = Make<Camera>("viewport");
         UIViewport viewport = cam.gameObject.AddComponent<UIViewport>();
         viewport.sourceCamera = source;
         viewport.topLeft = new GameObject("TL").transform;
-        viewport.topLeft.position = new Vector3(100, 400, 0);
+        viewport.topLeft.position = new Vector3(128, 576, 0);
         viewport.bottomRight = new GameObject("BR").transform;
-        viewport.bottomRight.position = new Vector3(600, 100, 0);
+        viewport.bottomRight.position = new Vector3(768, 144, 0);
         viewport.fullSize = 2;
         Host.Frame();
-        Assert.Equal(new Rect(0.1f, 0.2f, 0.5f, 0.6f).ToString(), cam.rect.ToString());
+        Assert.Equal(new[] { 0.1f, 0.2f, 0.5f, 0.6f }, new[] { cam.rect.x, cam.rect.y, cam.rect.width, cam.rect.height }, (a, b) => System.Math.Abs(a - b) < 1e-4);
         Assert.Equal(1.2f, cam.orthographicSize, 4);
         viewport.topLeft.gameObject.SetActive(false);
         Host.Frame();
@@ -159,7 +159,7 @@ public class ComponentTests : GameTest
         Console.SetOut(log);
         try
         {
-            Make<Camera>("Main Camera").tag = "MainCamera";
+            Make<Camera>("Main Camera").gameObject.tag = "MainCamera";
             Make<LauguageSelectionByClick>("languages").LauguageClicked(new GameObject("EN"));
             Make<DesployPosition>("marker", new Vector3(3, 4, 0));
             Host.Frame();

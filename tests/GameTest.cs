@@ -30,6 +30,14 @@ public abstract class GameTest : IDisposable
 
     protected static List<string> Screen() { return Program.Screen(); }
 
+    /// <summary>How much the player has of an item: gold, silver or another item. The start grants
+    /// the weekday's daily reward, so tests count from what it left.</summary>
+    protected static int Owned(int itemId)
+    {
+        PlayerManager p = Managers.Player;
+        return itemId == PlayerManager.goldId ? p.money : itemId == PlayerManager.silverId ? p.silver : p.GetOtherItem(itemId).num;
+    }
+
     /// <summary>The first T in the scene, shown or not.</summary>
     protected static T Find<T>()
     {

@@ -18,14 +18,16 @@ public class MenuTests : GameTest
     [Fact]
     public void TheHeaderShowsThePlayerAndFollowsRefreshMoney()
     {
+        int gold = Owned(PlayerManager.goldId), silver = Owned(PlayerManager.silverId);
+        int medkits = Owned(PlayerManager.medicalId), grenades = Owned(PlayerManager.genageId);
         Managers.Player.AddItem(PlayerManager.medicalId, 2);
         Managers.Player.AddItem(PlayerManager.genageId, 3);
         Managers.Player.addMoney(100);
         Managers.Player.addSilver(50);
-        AssertShows("MainUI/Header/playerMoney = 600");
-        AssertShows("MainUI/Header/playerSilver = 50");
-        AssertShows("MainUI/Header/playerMedical = 2");
-        AssertShows("MainUI/Header/playerGerge = 3");
+        AssertShows("MainUI/Header/playerMoney = " + (gold + 100));
+        AssertShows("MainUI/Header/playerSilver = " + (silver + 50));
+        AssertShows("MainUI/Header/playerMedical = " + (medkits + 2));
+        AssertShows("MainUI/Header/playerGerge = " + (grenades + 3));
         AssertShows("MainUI/Header/m_Exp = 0/100");
         Assert.Equal(0f, Ui.m_ExpSlider.value);
     }
@@ -135,7 +137,7 @@ public class MenuTests : GameTest
     {
         int today = (int)DateTime.Today.DayOfWeek;
         DailyVo reward = Managers.Data.dailysRewards[today];
-        Assert.Equal(reward.itemNum, reward.itemId == PlayerManager.goldId ? Managers.Player.money : reward.itemId == PlayerManager.silverId ? Managers.Player.silver : Managers.Player.GetOtherItem(reward.itemId).num);
+        Assert.Equal(reward.itemNum, Owned(reward.itemId));
         DailyRewardManager daily = Find<DailyRewardManager>();
         for (int i = 0; i < 7; i++)
         {
@@ -148,7 +150,7 @@ public class MenuTests : GameTest
         Managers.Player.SaveGameState();
 
         Restart();
-        Assert.Equal(reward.itemNum, reward.itemId == PlayerManager.goldId ? Managers.Player.money : reward.itemId == PlayerManager.silverId ? Managers.Player.silver : Managers.Player.GetOtherItem(reward.itemId).num);
+        Assert.Equal(reward.itemNum, Owned(reward.itemId));
         daily = Find<DailyRewardManager>();
         for (int i = 0; i < 7; i++)
             Assert.Equal(i < today, daily.m_Rewards[i].m_HasGotObj.activeSelf);

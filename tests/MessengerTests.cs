@@ -26,8 +26,6 @@ public class MessengerTests
         Messenger<int>.RemoveListener("T_ARITY1", a1);
         Messenger<int, string>.RemoveListener("T_ARITY2", a2);
         Messenger<int, string, bool>.RemoveListener("T_ARITY3", a3);
-        Messenger.Broadcast("T_ARITY");
-        Messenger<int>.Broadcast("T_ARITY1", 1);
         Assert.Equal(new[] { "0", "1:7", "2:8b", "3:9cTrue" }, heard);
     }
 

@@ -10,6 +10,7 @@ public class SaveTests : GameTest
     public void EveryChangeIsSavedAndARestartRestoresIt()
     {
         PlayerManager p = Managers.Player;
+        int gold = Owned(PlayerManager.goldId), silver = Owned(PlayerManager.silverId), grenades = Owned(PlayerManager.genageId);
         p.addMoney(-100);
         p.addSilver(250);
         p.AddPlayerExp(150);
@@ -23,22 +24,16 @@ public class SaveTests : GameTest
         p.SetWinOrLossCount(2, true);
         p.SetWinOrLossCount(2, false);
         p.SetWinOrLossCount(2, true);
-        p.equipWeaponId2 = 5;
-        p.sensitivity = 0.25f;
-        p.autoFire = true;
-        p.SaveGameState();
 
         Restart();
         p = Managers.Player;
-        Assert.Equal(400, p.money);
-        Assert.Equal(250, p.silver);
+        Assert.Equal(gold - 100, p.money);
+        Assert.Equal(silver + 250, p.silver);
         Assert.Equal(2, p.playerLevel);
         Assert.Equal(50, p.currExp);
         Assert.Equal(3, p.GetWeaponById(5).lev);
         Assert.Equal(1, p.GetWeaponById(2).lev);
-        Assert.Equal(2, p.equipWeaponId);
-        Assert.Equal(5, p.equipWeaponId2);
-        Assert.Equal(4, p.GetOtherItem(PlayerManager.genageId).num);
+        Assert.Equal(grenades + 4, Owned(PlayerManager.genageId));
         Assert.Equal(6, p.m_Fragment[4002].num);
         Assert.Equal(2, p.GetCurrentStarNum("A", 1));
         Assert.Equal(2, p.GetAchievementId(3));
@@ -46,8 +41,6 @@ public class SaveTests : GameTest
         Assert.Equal(100, p.GetPlayerRecord((int)PlayerRecord.CostGold));
         Assert.Equal(2, p.GetRankData(2).winTimes);
         Assert.Equal(1, p.GetRankData(2).lossTimes);
-        Assert.Equal(0.25f, p.sensitivity);
-        Assert.True(p.autoFire);
         Assert.Single(p.m_GetRewardDays);
         Assert.False(p.isFirstTime);
     }

@@ -9,6 +9,8 @@ public class ShopTests : GameTest
     [Fact]
     public void WeaponsUnlockWithGoldOrSilverOrAreRefusedAndEquipToASlot()
     {
+        Managers.Player.money = 500;
+        Managers.Player.silver = 0;
         Do("MainUI.EnterFirstPanel", "MainUI.OnWeapon");
         WeaponUIController weapons = Panel<WeaponUIController>(MainUI.m_Instance.weaponPanel);
         WeaponRender[] rows = weapons.weaponGrid.GetComponentsInChildren<WeaponRender>();
@@ -44,7 +46,8 @@ public class ShopTests : GameTest
     [Fact]
     public void AnUpgradeChargesTheCurrentLevelsPriceUpToMax()
     {
-        Managers.Player.addSilver(3000);
+        Managers.Player.money = 500;
+        Managers.Player.silver = 3000;
         Do("MainUI.EnterFirstPanel", "MainUI.OnWeapon", "WeaponUIController.OnShowUpGrade");
         AssertShows("MainUI/UpgradePanel/m_CurPower = 10");
         AssertShows("MainUI/UpgradePanel/m_NextPower = 15");
@@ -71,6 +74,9 @@ public class ShopTests : GameTest
     [Fact]
     public void TheShopSellsPacksForGoldOrSilverOrRefuses()
     {
+        Managers.Player.money = 500;
+        Managers.Player.silver = 0;
+        int medkits = Owned(PlayerManager.medicalId), grenades = Owned(PlayerManager.genageId);
         Do("MainUI.EnterFirstPanel", "MainUI.OnShop");
         AssertShows("MainUI/ShopPanel/itemName = Medkit");
         AssertShows("MainUI/ShopPanel/intro = Restores half of your health");
@@ -80,10 +86,10 @@ public class ShopTests : GameTest
         AssertShows("MainUI/ShopPanel/Models/medkit [medkit]");
         Do("ItemShopUIController.BuyTwo");
         Assert.Equal(50, Managers.Player.money);
-        AssertShows("MainUI/ShopPanel/haveNum = 5");
+        AssertShows("MainUI/ShopPanel/haveNum = " + (medkits + 5));
         Do("ItemShopUIController.BuyOne");
         AssertShows("MainUI/MsgPanel/lbl_msg = Money Not Enough");
-        Assert.Equal(5, Managers.Player.GetOtherItem(PlayerManager.medicalId).num);
+        Assert.Equal(medkits + 5, Owned(PlayerManager.medicalId));
 
         Do("ItemShopUIController.OnItemSelect=2");
         AssertShows("MainUI/ShopPanel/itemName = Grenade");
@@ -92,7 +98,7 @@ public class ShopTests : GameTest
         Managers.Player.addSilver(300);
         Do("ItemShopUIController.BuyOne");
         Assert.Equal(0, Managers.Player.silver);
-        AssertShows("MainUI/ShopPanel/haveNum = 1");
+        AssertShows("MainUI/ShopPanel/haveNum = " + (grenades + 1));
     }
 
     [Fact]
@@ -100,6 +106,8 @@ public class ShopTests : GameTest
     {
         for (int i = 0; i < 20; i++)
             Managers.Player.m_Fragment[4100 + i] = new WeaponFragment { id = 4001 + i % 3, num = i + 1 };
+        // The medkits alone, whatever the day's reward gave.
+        Managers.Player.m_OtherItem.Clear();
         Managers.Player.AddItem(PlayerManager.medicalId, 4);
         Do("MainUI.EnterFirstPanel", "MainUI.OnBag");
         BagUIController bag = Panel<BagUIController>(MainUI.m_Instance.m_BagPanel);
@@ -122,6 +130,7 @@ public class ShopTests : GameTest
     [Fact]
     public void AReachedAchievementIsClaimedOnceForItsRewardsAndTheNextShows()
     {
+        int gold = Owned(PlayerManager.goldId), silver = Owned(PlayerManager.silverId);
         Managers.Player.AddPlayerRecord("zombie1", 3);
         Do("MainUI.EnterFirstPanel", "MainUI.OnAchieve");
         AchievementRender[] rows = MainUI.m_Instance.m_AchievePanel.GetComponentsInChildren<AchievementRender>();
@@ -130,10 +139,10 @@ public class ShopTests : GameTest
         Assert.Equal(new[] { true, false, false }, rows.Select(r => r.m_ClaimBtn.activeSelf));
 
         Do("AchievementRender#2.OnClaim");
-        Assert.Equal(0, Managers.Player.silver);
+        Assert.Equal(silver, Managers.Player.silver);
         Do("AchievementRender#1.OnClaim");
-        Assert.Equal(700, Managers.Player.money);
-        Assert.Equal(500, Managers.Player.silver);
+        Assert.Equal(gold + 200, Managers.Player.money);
+        Assert.Equal(silver + 500, Managers.Player.silver);
         Assert.Equal(1, Managers.Player.m_AchievementInfo[4]);
         AssertShows("MainUI/AchievePanel/Grid/Achievement/m_AchieveName = Kill 20 zombies");
         AssertShows("MainUI/AchievePanel/Grid/Achievement/m_Progress = 3/20");

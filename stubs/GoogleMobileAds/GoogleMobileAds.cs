@@ -18,22 +18,20 @@ namespace GoogleMobileAds.Api
         public static readonly AdSize Banner = new AdSize();
     }
 
-    public enum AdPosition { Top, Bottom, TopLeft, TopRight, BottomLeft, BottomRight, Center }
+    public enum AdPosition { BottomRight }
 
     public class Reward : EventArgs
     {
-        public string Type;
-        public double Amount;
     }
 
     public class BannerView
     {
         public bool loaded;
-        public bool destroyed;
 
         public BannerView(string adUnitId, AdSize size, AdPosition position) { }
         public void LoadAd(AdRequest request) { loaded = true; }
-        public void Destroy() { destroyed = true; }
+        /// <summary>Takes the banner off the screen; here nothing is drawn.</summary>
+        public void Destroy() { }
     }
 
     /// <summary>A full-screen ad: ready once loaded, used up by a show.</summary>

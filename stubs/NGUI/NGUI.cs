@@ -43,8 +43,6 @@ public class UIScrollView : MonoBehaviour
 
 public class UIGrid : MonoBehaviour
 {
-    public float cellHeight = 100f;
-
     /// <summary>The children, in order.</summary>
     public List<Transform> GetChildList()
     {
@@ -54,12 +52,9 @@ public class UIGrid : MonoBehaviour
         return list;
     }
 
-    /// <summary>Lays the children out in one column.</summary>
+    /// <summary>Lays the children out; here nothing is drawn and nothing reads their places.</summary>
     public void Reposition()
     {
-        List<Transform> list = GetChildList();
-        for (int i = 0; i < list.Count; i++)
-            list[i].localPosition = new Vector3(0, -i * cellHeight, 0);
     }
 }
 
@@ -156,17 +151,12 @@ public class TweenAlpha : UITweener
     }
 }
 
+/// <summary>Runs its timeline; the position it would move to is not drawn here.</summary>
 public class TweenPosition : UITweener
 {
-    public Vector3 from;
-    public Vector3 to;
-
     public static TweenPosition Begin(GameObject go, float duration, Vector3 pos)
     {
-        TweenPosition tween = Begin<TweenPosition>(go, duration);
-        tween.from = go.transform.localPosition;
-        tween.to = pos;
-        return tween;
+        return Begin<TweenPosition>(go, duration);
     }
 }
 

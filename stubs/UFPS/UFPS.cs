@@ -9,14 +9,11 @@ using UnityEngine;
 /// <summary>An activity that registered targets hear of through OnStart_Name and OnStop_Name.</summary>
 public class vp_Activity
 {
-    internal readonly string name;
     internal readonly List<KeyValuePair<object, MethodInfo>> starts = new List<KeyValuePair<object, MethodInfo>>();
     internal readonly List<KeyValuePair<object, MethodInfo>> stops = new List<KeyValuePair<object, MethodInfo>>();
 
     public object Argument;
     public bool Active;
-
-    public vp_Activity(string name) { this.name = name; }
 
     public bool TryStart(bool startIfActive = false)
     {
@@ -47,16 +44,12 @@ public class vp_Value<T>
 /// <summary>A message that registered targets hear of through OnMessage_Name(argument).</summary>
 public class vp_Message<T>
 {
-    internal readonly string name;
     internal readonly List<KeyValuePair<object, MethodInfo>> receivers = new List<KeyValuePair<object, MethodInfo>>();
-    public vp_Message(string name) { this.name = name; }
     public void Send(T argument) { vp_FPPlayerEventHandler.Invoke(receivers, argument); }
 }
 
 public class vp_DamageInfo
 {
-    public float Damage;
-    public vp_DamageInfo(float damage) { Damage = damage; }
 }
 
 /// <summary>The local player's events. Weapon index n is the n-th weapon under the player
@@ -66,10 +59,10 @@ public class vp_FPPlayerEventHandler : MonoBehaviour
 {
     internal static vp_FPPlayerEventHandler local;
 
-    public vp_Activity SetWeapon = new vp_Activity("SetWeapon");
-    public vp_Activity Zoom = new vp_Activity("Zoom");
-    public vp_Activity Attack = new vp_Activity("Attack");
-    public vp_Message<vp_DamageInfo> HUDDamageFlash = new vp_Message<vp_DamageInfo>("HUDDamageFlash");
+    public vp_Activity SetWeapon = new vp_Activity();
+    public vp_Activity Zoom = new vp_Activity();
+    public vp_Activity Attack = new vp_Activity();
+    public vp_Message<vp_DamageInfo> HUDDamageFlash = new vp_Message<vp_DamageInfo>();
     public vp_Value<int> CurrentWeaponIndex;
     public vp_Value<int> CurrentWeaponAmmoCount;
     public vp_Value<int> CurrentWeaponClipCount;
@@ -261,7 +254,7 @@ public class vp_FPPlayerDamageHandler : MonoBehaviour
             SendMessage("Die", SendMessageOptions.DontRequireReceiver);
         vp_FPPlayerEventHandler handler = GetComponent<vp_FPPlayerEventHandler>();
         if (handler != null)
-            handler.HUDDamageFlash.Send(new vp_DamageInfo(damage));
+            handler.HUDDamageFlash.Send(new vp_DamageInfo());
     }
 }
 

@@ -135,16 +135,13 @@ namespace UnityEngine
         public void Play() { isPlaying = true; }
     }
 
-    public enum KeyCode { None = 0, Escape = 27 }
+    public enum KeyCode { Escape = 27 }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Moved }
 
     public struct Touch
     {
-        public int fingerId;
         public TouchPhase phase;
-        public Vector2 position;
-        public Vector2 deltaPosition;
     }
 
     public static class Input

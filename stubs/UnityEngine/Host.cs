@@ -63,11 +63,5 @@ namespace UnityEngine
             Input.touches.Clear();
             Input.touches.AddRange(touches);
         }
-
-        public static void SetScreen(int width, int height)
-        {
-            Screen.width = width;
-            Screen.height = height;
-        }
     }
 }

@@ -192,7 +192,7 @@ namespace UnityEngine
             });
             ForEachBehaviour(mb => { if (mb.started) Message(mb, "Update"); });
             foreach (Coroutine co in coroutines.ToArray())
-                if (!co.done && co.resumeFrame <= frame && Time.timeAsDouble >= co.resumeTime && (co.waitFor == null || co.waitFor.done))
+                if (!co.done && co.resumeFrame <= frame && Time.timeAsDouble >= co.resumeTime)
                     Resume(co);
             coroutines.RemoveAll(co => co.done);
             ForEachBehaviour(mb => { if (mb.started) Message(mb, "LateUpdate"); });
@@ -219,7 +219,7 @@ namespace UnityEngine
             }
             Coroutine co = new Coroutine();
             co.owner = owner;
-            co.stack.Push(routine);
+            co.routine = routine;
             coroutines.Add(co);
             Resume(co);
             return co;
@@ -234,51 +234,36 @@ namespace UnityEngine
                     co.done = true;
         }
 
+        /// <summary>Runs the routine to its next yield: null waits a frame, WaitForSeconds that much
+        /// game time.</summary>
         static void Resume(Coroutine co)
         {
-            co.waitFor = null;
-            while (!co.done)
+            bool more;
+            try
             {
-                IEnumerator top = co.stack.Peek();
-                bool more;
-                try
-                {
-                    more = top.MoveNext();
-                }
-                catch (Exception e)
-                {
-                    Debug.LogException(e);
-                    co.done = true;
-                    return;
-                }
-                if (!more)
-                {
-                    co.stack.Pop();
-                    if (co.stack.Count == 0)
-                        co.done = true;
-                    continue;
-                }
-                object y = top.Current;
-                if (y is IEnumerator)
-                {
-                    co.stack.Push((IEnumerator)y);
-                    continue;
-                }
-                co.resumeFrame = frame + 1;
-                co.resumeTime = 0;
-                if (y is WaitForSeconds)
-                    co.resumeTime = Time.timeAsDouble + ((WaitForSeconds)y).seconds - 1e-6;
-                else if (y is Coroutine)
-                    co.waitFor = (Coroutine)y;
+                more = co.routine.MoveNext();
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+                more = false;
+            }
+            if (!more)
+            {
+                co.done = true;
                 return;
             }
+            WaitForSeconds wait = co.routine.Current as WaitForSeconds;
+            co.resumeFrame = frame + 1;
+            co.resumeTime = wait == null ? 0 : Time.timeAsDouble + wait.seconds - 1e-6;
         }
 
         // ---- messages ----
 
-        internal static void Send(GameObject go, string name, object value, SendMessageOptions options)
+        /// <summary>Every script of an active object with a method of that name hears it; none
+        /// need to (every caller passes DontRequireReceiver).</summary>
+        internal static void Send(GameObject go, string name, object value)
         {
-            bool received = false;
             if (go.activeInHierarchy)
                 foreach (Component c in go.components.ToArray())
                 {
@@ -289,12 +274,7 @@ namespace UnityEngine
                         Call(c, m, value);
                     else if ((m = Find(c.GetType(), name, 0)) != null)
                         Call(c, m);
-                    else
-                        continue;
-                    received = true;
                 }
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + name + " has no receiver!");
         }
 
         // ---- destroying ----
