@@ -142,8 +142,8 @@ public class vp_FPPlayerEventHandler : MonoBehaviour
             Wield(next);
     }
 
-    /// <summary>Spends a loaded round of the wielded weapon, reloading from the spare ones first
-    /// when it is empty, and fires it if the weapon is ready.</summary>
+    /// <summary>When the wielded weapon is ready, spends a loaded round of it (reloading from the
+    /// spare ones first when it is empty) and fires it.</summary>
     bool Fire()
     {
         vp_PlayerInventory.UnitBank bank = Bank();
