@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine.SceneManagement;
 
 using System.Runtime.Serialization;
@@ -534,8 +535,12 @@ public class PlayerManager : MonoBehaviour,IGameManager {
 		// The binder must be set before Deserialize so every type named in the file is checked
 		// first.
 		binaryFormatter.Binder = new SaveDataBinder ();
-		Dictionary<string, object> gameState = binaryFormatter.Deserialize (fileStream) as Dictionary<string, object>;
-		fileStream.Close ();
+		Dictionary<string, object> gameState;
+		try {
+			gameState = binaryFormatter.Deserialize (fileStream) as Dictionary<string, object>;
+		} finally {
+			fileStream.Close ();
+		}
 
 		if (gameState.ContainsKey ("money"))
 			money = (int)gameState ["money"];
@@ -590,15 +595,23 @@ public class PlayerManager : MonoBehaviour,IGameManager {
 class SaveDataBinder : SerializationBinder {
 	/// <summary>
 	/// Only mscorlib generic collections and the primitive types written by SaveGameState are
-	/// resolved; any other type name throws SerializationException and aborts the load.
+	/// resolved, a collection's type arguments too (object for the values of the state); any other
+	/// assembly or type name throws SerializationException and aborts the load. Type.GetType hands
+	/// every name inside typeName to the two resolvers, which check it before it is loaded.
 	/// </summary>
 	public override Type BindToType(string assemblyName, string typeName){
-		bool allowed = assemblyName != null && typeName != null && assemblyName.StartsWith ("mscorlib")
-			&& (typeName.StartsWith ("System.Collections.Generic.") || typeName == "System.String" || typeName == "System.Int32"
-				|| typeName == "System.UInt32" || typeName == "System.Single" || typeName == "System.Boolean");
-		if (!allowed)
-			throw new SerializationException ("Unexpected type in save data: " + typeName);
-		return Type.GetType (typeName + ", " + assemblyName);
+		return Type.GetType (typeName + ", " + assemblyName, assembly => {
+			if (!assembly.Name.StartsWith ("mscorlib"))
+				throw new SerializationException ("Unexpected assembly in save data: " + assembly.Name);
+			return Assembly.Load (assembly);
+		}, (assembly, name, ignoreCase) => {
+			bool allowed = assembly != null && name != null
+				&& (name.StartsWith ("System.Collections.Generic.") || name == "System.String" || name == "System.Int32"
+					|| name == "System.UInt32" || name == "System.Single" || name == "System.Boolean" || name == "System.Object");
+			if (!allowed)
+				throw new SerializationException ("Unexpected type in save data: " + name);
+			return assembly.GetType (name);
+		});
 	}
 }
 public class DayReward{

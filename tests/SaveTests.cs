@@ -50,10 +50,14 @@ public class SaveTests : GameTest
     {
         Dictionary<string, object> state = new Dictionary<string, object>();
         state.Add("equipWeaponId", 2);
-        state.Add("weapon", new Weapon(2, 1));
-        using (FileStream file = File.Create(Path.Combine(DataPath, "game.dat")))
-            new BinaryFormatter().Serialize(file, state);
-        Assert.Throws<SerializationException>(() => Managers.Player.LoadGameState());
+        // The second is a core collection whose type argument is another type.
+        foreach (object other in new object[] { new Weapon(2, 1), new Dictionary<System.Version, int>() })
+        {
+            state["levelData"] = other;
+            using (FileStream file = File.Create(Path.Combine(DataPath, "game.dat")))
+                new BinaryFormatter().Serialize(file, state);
+            Assert.Throws<SerializationException>(() => Managers.Player.LoadGameState());
+        }
     }
 
     [Fact]
