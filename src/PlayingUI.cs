@@ -285,13 +285,13 @@ public class PlayingUI : MonoBehaviour {
     }
 
     /// <summary>
-    /// _index equal to equipWeaponId + 1 means the second slot; any other value, including the
-    /// first slot, buys for the third slot's weapon.
+    /// Buys for the weapon whose offer shows, whichever weapon is wielded: the third slot's when
+    /// its offer shows, else the second slot's.
     /// </summary>
     public void OnBuyBullet()
     {
         int chgWeaponId = 0;
-        if(_index == Managers.Player.equipWeaponId + 1)
+        if(!m_WeaponBuyBullet2.activeSelf)
         {
             chgWeaponId = Managers.Player.equipWeaponId;
         }
@@ -323,7 +323,7 @@ public class PlayingUI : MonoBehaviour {
 
             // The clip is assumed empty because the buy offer only appears when ammo and clips are
             // both 0.
-            if(_index == Managers.Player.equipWeaponId + 1) 
+            if(chgWeaponId == Managers.Player.equipWeaponId) 
             {
                 weaponAmmo2.text = "0/" + vo.add_bullet;
             }
@@ -355,6 +355,7 @@ public class PlayingUI : MonoBehaviour {
         }
         else if (ammo == 0 && clips == 0)
         {
+            (index == Managers.Player.equipWeaponId + 1 ? weaponAmmo2 : weaponAmmo3).text = "0/0";
             // Only one buy offer is shown at a time; a second empty weapon waits until the first
             // offer is closed.
             if (!m_WeaponBuyBullet1.activeSelf && !m_WeaponBuyBullet2.activeSelf)

@@ -248,11 +248,13 @@ public class BattleTests : GameTest
         Assert.True(Hud.weaponSelect2.activeSelf && !Hud.weaponSelect1.activeSelf);
         AssertShows("UI Root/PlayingUI/HUD/BuyBullet1/Cost = 120");
         AssertShows("UI Root/PlayingUI/HUD/BuyBullet1/Add = +30");
-        Do("PlayingUI.OnBuyBullet");
+        // Bought with the pistol wielded, the bullets are still the empty weapon's.
+        Do("PlayingUI.OnSetNextWeapon", "wait=0.1", "PlayingUI.OnBuyBullet");
         Assert.Equal(380, Managers.Player.money);
         Assert.False(Hud.m_WeaponBuyBullet1.activeSelf);
         AssertShows("UI Root/PlayingUI/HUD/Message = + 30 ammo");
-        Do("key=Attack", "wait=0.1");
+        AssertShows("UI Root/PlayingUI/HUD/Weapon2/Ammo = 0/30");
+        Do("PlayingUI.OnSetNextWeapon", "wait=0.1", "key=Attack", "wait=0.1");
         AssertShows("UI Root/PlayingUI/HUD/Weapon2/Ammo = 4/25");
 
         Managers.Player.money = 0;
