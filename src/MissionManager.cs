@@ -68,7 +68,8 @@ public class MissionManager : MonoBehaviour, IGameManager
     /// </summary>
     public void RestartCurrent()
     {
-        // deadCreate is not reset here, unlike in GoToNext.
+        // deadCreate starts again from 0, as in GoToNext.
+        Managers.Mission.deadCreate = 0;
         StartMission();
     }
 

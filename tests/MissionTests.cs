@@ -100,8 +100,11 @@ public class MissionTests : GameTest
         Do("wait=0.1");
         Assert.Equal(Scenes.Battle, Host.ActiveScene);
 
-        Do("PlayingUI.Restart", "wait=0.1");
+        // Extra deaths raised in one attempt don't raise the next attempt's kill target.
+        Managers.Mission.deadCreate = 2;
+        Do("PlayingUI.Restart", "wait=1.5", "HealthScript.Damage=1000");
         Assert.Equal(Scenes.Battle, Host.ActiveScene);
+        AssertShows("UI Root/PlayingUI/HUD/lbl_killNum = 1/" + Managers.Mission.currLevel.need_kill_num);
         Do("PlayingUI.ReturnToMenu", "wait=0.1", "LevelController.OnStarMission", "wait=0.1");
         Assert.Equal(Scenes.Battle, Host.ActiveScene);
     }
