@@ -142,7 +142,7 @@ public class EnemyController : MonoBehaviour
             foreach (GameObject g in m_HideBody[index].effectPart)
             {
                 if (g == null)
-                    return;
+                    continue;
                 g.SetActive(true);
             }
         }

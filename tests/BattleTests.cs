@@ -60,6 +60,8 @@ public class BattleTests : GameTest
     public void HitsShowTheEnemysStateAndKillsCountSpawnAndStreak()
     {
         EnterBattle();
+        // A destroyed effect leaves its stage's body to show.
+        Object.DestroyImmediate(Enemies()[0].GetComponent<EnemyController>().m_HideBody[1].effectPart[0]);
         Do("HealthScript.Damage=60");
         Assert.True(Hud.enemyHpBar.gameObject.activeSelf);
         Assert.Equal(0.4f, Hud.enemyHpBar.value, 3);
