@@ -18,8 +18,8 @@ public class GroupName : MonoBehaviour {
 
     public string m_GroupName
     {
-        // Trimmed, so table keys with spaces still match in DefaultSelect.
-        get { return groupName.Trim(); }
+        // The level table's key as it is, spaces too, as the level list and DefaultSelect look it up.
+        get { return groupName; }
     }
 
     public void Init(string groupName)

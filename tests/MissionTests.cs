@@ -33,6 +33,13 @@ public class MissionTests : GameTest
         Assert.True(MainUI.m_Instance.m_MissionListPanel.activeSelf);
         Assert.Equal("B", Levels.m_GroupName);
         Assert.Equal(new[] { "1", "2", "3" }, ShownMissions());
+
+        // A group keyed with a space in the table opens as well.
+        Managers.Data.levelXML = new TextAsset(Managers.Data.levelXML.text.Replace("<group>B</group>", "<group>B </group>"));
+        Managers.Data.Startup(new NetworkService());
+        Do("MainUI.OnHome", "MainUI.EnterFirstPanel", "GroupName#2.ButtonSelected");
+        Assert.Equal("B ", Levels.m_GroupName);
+        Assert.Equal(new[] { "1", "2", "3" }, ShownMissions());
     }
 
     [Fact]
