@@ -522,7 +522,11 @@ public class MainUI : MonoBehaviour
                 return;
 			}
 
-			if (m_HeadPanel.activeSelf || m_FirstPanel.activeSelf){
+			// The head panel stands under every sub-panel, so it counts only once GotoFirstPanel's
+			// panels are all shut.
+			bool subPanel = System.Array.Exists (new GameObject[] { selectPanel, levelPanel, weaponPanel, shopPanel, settingPanel,
+				m_AchievePanel, m_BattleRewardPanel, m_MissionListPanel, m_UpgratePanel, m_ItemPanel, m_BagPanel }, p => p.activeSelf);
+			if ((m_HeadPanel.activeSelf && !subPanel) || m_FirstPanel.activeSelf){
 				showQuitPanel();
 			} else {
 				GotoFirstPanel();

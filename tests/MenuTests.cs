@@ -87,10 +87,10 @@ public class MenuTests : GameTest
     [Fact]
     public void TheBackKeyElsewhereReturnsToTheHeadPanel()
     {
-        Do("MainUI.EnterFirstPanel", "MainUI.OnWeapon");
-        Ui.m_HeadPanel.SetActive(false);
-        Do("key=Escape");
+        Do("MainUI.EnterFirstPanel", "MainUI.OnWeapon", "key=Escape");
         AssertOnly(Ui.m_HeadPanel, Ui.weaponPanel, Ui.selectPanel, Ui.quitPanel);
+        Do("key=Escape");
+        Assert.True(Ui.quitPanel.activeSelf);
     }
 
     [Fact]
