@@ -61,7 +61,7 @@ public class ZoomInOut : MonoBehaviour
 
 	void HandleOnDragBegin (Vector2 fingerPos, Vector2 startPos)
 	{
-		SpringPosition spring = GetComponent<SpringPosition>();
+		SpringPosition spring = target.GetComponent<SpringPosition>();
 
 		// Stops a running spring so it does not fight the finger.
 		if (spring)
@@ -88,7 +88,7 @@ public class ZoomInOut : MonoBehaviour
 		if (move != pos)
 		{
 			// Springs back only when the drag ended outside the bounds.
-			SpringPosition sp = SpringPosition.Begin(gameObject, move, 13);
+			SpringPosition sp = SpringPosition.Begin(target.gameObject, move, 13);
 			sp.worldSpace = false;
 			sp.ignoreTimeScale = true;
 		}
@@ -104,6 +104,6 @@ public class ZoomInOut : MonoBehaviour
 
 	float CalculateZoom ()
 	{
-		return transform.localScale.x;
+		return target.localScale.x;
 	}
 }

@@ -76,6 +76,7 @@ public class ComponentTests : GameTest
     {
         ZoomInOut zoom = Make<ZoomInOut>("map");
         zoom.gameObject.SetActive(false);
+        zoom.target = new GameObject("picture").transform;
         zoom.allowZoom = zoom.allowMove = true;
         zoom.zoomMin = 1;
         zoom.zoomMax = 2;
@@ -84,19 +85,19 @@ public class ComponentTests : GameTest
         zoom.moveMax = new Vector3(10, 10, 10);
         zoom.gameObject.SetActive(true);
         FingerGestures.RaisePinchMove(new Vector2(), new Vector2(), 0.5f);
-        Assert.Equal(1.5f, zoom.transform.localScale.x);
+        Assert.Equal(1.5f, zoom.target.localScale.x);
         FingerGestures.RaisePinchMove(new Vector2(), new Vector2(), 5f);
-        Assert.Equal(2f, zoom.transform.localScale.x);
+        Assert.Equal(2f, zoom.target.localScale.x);
 
         FingerGestures.RaiseDragBegin(new Vector2(), new Vector2());
         FingerGestures.RaiseDragMove(new Vector2(), new Vector2(30, 5));
-        Assert.Equal(new Vector3(30, 0, 5), zoom.transform.localPosition);
+        Assert.Equal(new Vector3(30, 0, 5), zoom.target.localPosition);
         FingerGestures.RaiseDragEnd(new Vector2());
         Host.Run(1f);
-        Assert.Equal(new Vector3(20, 0, 5), zoom.transform.localPosition);
+        Assert.Equal(new Vector3(20, 0, 5), zoom.target.localPosition);
         zoom.gameObject.SetActive(false);
         FingerGestures.RaisePinchMove(new Vector2(), new Vector2(), -5f);
-        Assert.Equal(2f, zoom.transform.localScale.x);
+        Assert.Equal(2f, zoom.target.localScale.x);
     }
 
     [Fact]
