@@ -53,7 +53,7 @@ public class RotateUIObject : MonoBehaviour {
                 currentSpeed = 0f;
         }
 
-        allAngle += currentSpeed;
+        allAngle += currentSpeed * Time.deltaTime;
 
         Quaternion rotation = Quaternion.Euler(0, allAngle, 0);
         Vector3 posOffset = rotation * Vector3.forward;

@@ -178,6 +178,8 @@ public class WeaponUpgradeUI : MonoBehaviour
         Managers.Player.upGradeWeapon(_vo.id, _vo.level);
 
 
+        // Shown afresh, so its hide timer starts again even while it still shows.
+        m_UpSucPanel.SetActive(false);
         m_UpSucPanel.SetActive(true);
         // The popup receives the level just reached.
         m_UpSucPanel.GetComponent<WeaponUpSucController>().Init(_vo.level);
@@ -228,6 +230,7 @@ public class WeaponUpgradeUI : MonoBehaviour
         //保存武器数据
         Managers.Player.upGradeWeapon(_vo.id, _vo.level);
 
+        m_UpSucPanel.SetActive(false);
         m_UpSucPanel.SetActive(true);
         m_UpSucPanel.GetComponent<WeaponUpSucController>().Init(_vo.level);
     }

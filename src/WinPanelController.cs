@@ -81,7 +81,7 @@ public class WinPanelController : MonoBehaviour
         // useTime.
         int _battleTime = (int)battleTime;
         int seconds = _battleTime % 60;
-        int minutes = _battleTime / 60;
+        int minutes = _battleTime / 60 % 60;
         int hour = _battleTime / (60 * 60);
         string text = string.Empty;
         if (hour > 0)
