@@ -16,7 +16,7 @@ public class MissionManager : MonoBehaviour, IGameManager
     public int currMission=-1;
     public LevelVo currLevel;
     /// <summary>
-    /// Reset to 0 whenever GoToNext moves to another level.
+    /// Reset to 0 when a battle is entered from the mission list, restarted, or moved on by GoToNext.
     /// </summary>
     public int deadCreate = 0;
     /// <summary>
