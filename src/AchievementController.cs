@@ -10,20 +10,19 @@ public class AchievementController : MonoBehaviour
 
     public void OnEnable()
     {
-        initWeaponList();
+        initAchieveList();
     }
 
     /// <summary>
     /// Keeps child 0 and removes the rest. DestroyImmediate takes effect at once, so Reposition in
     /// this same frame lays out only the new rows.
     /// </summary>
-    private void initWeaponList()
+    private void initAchieveList()
     {
         List<Transform> list = achieveGrid.GetChildList();
         for (int i = 1; i < list.Count; ++i)
         {
-            GameObject top = list[i].gameObject;
-            DestroyImmediate(top);
+            DestroyImmediate(list[i].gameObject);
         }
 
         Dictionary<int, List<AchievementVo>> achieveDic = Managers.Data.achieveDic;
