@@ -125,19 +125,19 @@ public class ItemShopUIController : MonoBehaviour
 		btnNeedNum2.text = shopList [1].costNum.ToString ();
 		btnNeedNum3.text = shopList [2].costNum.ToString ();
 
-		ItemProVo costItemVo = Managers.Data.GetProItem (vo.id);
+		ItemProVo itemVo = Managers.Data.GetProItem (vo.id);
 		// All three buttons show the currency icon of entry 0, so the entries are expected to
 		// share one cost currency.
-		ItemProVo questItemVo = Managers.Data.GetProItem (shopList [0].costId);
+		ItemProVo costItemVo = Managers.Data.GetProItem (shopList [0].costId);
 
-		btnSprite3.spriteName = btnSprite2.spriteName = btnSprite1.spriteName = questItemVo.icon;
+		btnSprite3.spriteName = btnSprite2.spriteName = btnSprite1.spriteName = costItemVo.icon;
 
 		haveNum.text = Managers.Player.GetOtherItem (vo.id).num.ToString ();
 
-		itemName.text = costItemVo.name;
-		intro.text = costItemVo.intro;
+		itemName.text = itemVo.name;
+		intro.text = itemVo.intro;
 
-		SetItem (costItemVo.prefab);
+		SetItem (itemVo.prefab);
 		
 	}
 
