@@ -441,12 +441,12 @@ public class PlayingUI : MonoBehaviour {
 	/// <summary>
 	/// Values are stored so the win panel can read them after the 5 s banner delay.
 	/// </summary>
-	public void ShowWinEffect(int level, int exp, int headshot, float finisihTime)
+	public void ShowWinEffect(int level, int exp, int headshot, float finishTime)
     {
 		NGUITools.SetActive(sp_win,true);
         this.headshot = headshot;
         this.exp = exp;
-        this.finishTime = finisihTime;
+        this.finishTime = finishTime;
 
         StartCoroutine(showWinPanel());
     }
@@ -578,26 +578,26 @@ public class PlayingUI : MonoBehaviour {
             tp_money.PlayForward();
         }
 
-        if (tp_moneyCount == null)
+        if (ta_moneyCount == null)
         {
-            tp_moneyCount = TweenAlpha.Begin(lbl_AddMoneyCount.gameObject, 0.5f, 0);
-            tp_moneyCount.delay = 0.5f;
+            ta_moneyCount = TweenAlpha.Begin(lbl_AddMoneyCount.gameObject, 0.5f, 0);
+            ta_moneyCount.delay = 0.5f;
         }
         else
         {
-            tp_moneyCount.ResetToBeginning();
-            tp_moneyCount.PlayForward();
+            ta_moneyCount.ResetToBeginning();
+            ta_moneyCount.PlayForward();
         }
 
-        if (tp_moneyIcon == null)
+        if (ta_moneyIcon == null)
         {
-            tp_moneyIcon = TweenAlpha.Begin(lbl_AddMoneyIcon.gameObject, 0.5f, 0);
-            tp_moneyIcon.delay = 0.5f;
+            ta_moneyIcon = TweenAlpha.Begin(lbl_AddMoneyIcon.gameObject, 0.5f, 0);
+            ta_moneyIcon.delay = 0.5f;
         }
         else
         {
-            tp_moneyIcon.ResetToBeginning();
-            tp_moneyIcon.PlayForward();
+            ta_moneyIcon.ResetToBeginning();
+            ta_moneyIcon.PlayForward();
         }
     }
 
@@ -638,8 +638,8 @@ public class PlayingUI : MonoBehaviour {
     private TweenAlpha ta_itemIcon;
 
     private TweenPosition tp_money;
-    private TweenAlpha tp_moneyCount;
-    private TweenAlpha tp_moneyIcon;
+    private TweenAlpha ta_moneyCount;
+    private TweenAlpha ta_moneyIcon;
 
     private TweenScale ts_shootHead;
     private TweenAlpha ta_shootHead;
