@@ -34,16 +34,16 @@ public class UIViewport : MonoBehaviour
                 // Screen points are in pixels with y growing upward, so bottomRight gives the
                 // bottom edge. Example: on a 1000x500 screen, TL (100,400) and BR (600,100) give
                 // rect (0.1, 0.2, 0.5, 0.6).
-                Rect v3 = new Rect(worldTL.x / Screen.width,
+                Rect rect = new Rect(worldTL.x / Screen.width,
                     worldBR.y / Screen.height,
                     (worldBR.x - worldTL.x) / Screen.width,
                     (worldTL.y - worldBR.y) / Screen.height);
 
                 // Orthographic size follows the area's share of screen height, so the example
                 // above gives 0.6 × fullSize.
-                float adjustedSize = fullSize * v3.height;
+                float adjustedSize = fullSize * rect.height;
 
-                if (v3 != mCam.rect) mCam.rect = v3;
+                if (rect != mCam.rect) mCam.rect = rect;
                 if (mCam.orthographicSize != adjustedSize) mCam.orthographicSize = adjustedSize;
                 mCam.enabled = true;
             }
