@@ -7,7 +7,7 @@ public class TweenReplayer : MonoBehaviour
 {
     private void OnEnable()
     {
-        UITweener[] tws = base.GetComponents<UITweener>();
+        UITweener[] tws = GetComponents<UITweener>();
         foreach (UITweener tw in tws)
         {
             if (!tw.isActiveAndEnabled)
