@@ -374,7 +374,7 @@ public class DataManager : MonoBehaviour, IGameManager
         int count = root.ChildNodes.Count;
         // Distinct ids in first-seen order. Its length equals m_ItemShops.Count, so the sort loop
         // can reach every list by position.
-        List<int> weaponIDList = new List<int>();
+        List<int> itemIDList = new List<int>();
         for (int i = 0; i < count; i++)
         {
             XmlNode node = root.ChildNodes[i];
@@ -393,15 +393,15 @@ public class DataManager : MonoBehaviour, IGameManager
                 tmp.Add(vo);
                 m_ItemShops.Add(vo.id, tmp);
             }
-            if (!weaponIDList.Contains(vo.id))
-                weaponIDList.Add(vo.id);
+            if (!itemIDList.Contains(vo.id))
+                itemIDList.Add(vo.id);
         }
         //为了每一项数据按照倍数升序，进行一次排序
         for (int i = 0; i < m_ItemShops.Count; i++)
         {
             // Sorting puts the smallest quantity first, for example nums 10, 1, 5 become 1, 5, 10.
             // The relative order of rows with equal num is not kept.
-            m_ItemShops[weaponIDList[i]].Sort((x, y) =>
+            m_ItemShops[itemIDList[i]].Sort((x, y) =>
             {
                 if (x.num > y.num)
                 {
@@ -659,7 +659,7 @@ public class DataManager : MonoBehaviour, IGameManager
     /// <summary>
     /// 根据ID查找武器数据
     /// </summary>
-    /// <param name="weaponid">武器id</param>
+    /// <param name="id">武器id</param>
     /// <param name="level">武器等级</param>
     /// <returns></returns>
     public WeaponBaseVo GetWeaponVoById(int id, int level = 1)
