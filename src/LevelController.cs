@@ -69,10 +69,10 @@ public class LevelController : MonoBehaviour
 
 			// Opens on the page holding m_id, as a 1-based position. For example 40 gives page 2
 			// and 41 gives page 3. An id of 0 gives page 0, which would make start negative.
-			int mm = m_id % 20;
-			int m1 = m_id / 20;
-			m_CurPage = m1;
-			if (mm > 0)
+			int rest = m_id % 20;
+			int fullPages = m_id / 20;
+			m_CurPage = fullPages;
+			if (rest > 0)
 				m_CurPage++;
 
 			int start = (m_CurPage - 1) * 20;
