@@ -91,16 +91,16 @@ public class PlayerController : MonoBehaviour {
             inventory.TryGiveUnits(Managers.Data.bulletTypes[currWeaponId2], vo.clips);
         }
 
-        int lev_1 = 1;
+        int defaultLev = 1;
         if (Managers.Player.m_WeaponDic.ContainsKey(0))
         {
-            lev_1 = Managers.Player.m_WeaponDic[0].lev;
+            defaultLev = Managers.Player.m_WeaponDic[0].lev;
         }
-        WeaponBaseVo vo_1= Managers.Data.GetWeaponVoById(0, lev_1);
-        vp_UnitBankType bulletType_1 = Managers.Data.weaponTypes[0];
+        WeaponBaseVo defaultVo= Managers.Data.GetWeaponVoById(0, defaultLev);
+        vp_UnitBankType defaultBulletType = Managers.Data.weaponTypes[0];
 
-        bulletType_1.Capacity = vo_1.mag;
-        inventory.TryGiveUnitBank(bulletType_1, vo_1.mag, 0);
+        defaultBulletType.Capacity = defaultVo.mag;
+        inventory.TryGiveUnitBank(defaultBulletType, defaultVo.mag, 0);
         inventory.TryGiveUnits(Managers.Data.bulletTypes[0], 999);
     }
 
