@@ -320,9 +320,9 @@ public class PlayerManager : MonoBehaviour,IGameManager {
 			info.misssion_id = vo.mission_id;
 			info.Unlock = true;
 		} else {
-			List<LevelInfo> info1 = new List<LevelInfo> ();
+			List<LevelInfo> infos = new List<LevelInfo> ();
 			info = new LevelInfo ();
-			info1.Add (info);
+			infos.Add (info);
 			info.index = vo.index;
 			for (int i = 0; i < star.Length; i++) {
 				if (star [i] == 1) {
@@ -332,7 +332,7 @@ public class PlayerManager : MonoBehaviour,IGameManager {
 			}
 			info.misssion_id = vo.mission_id;
 			info.Unlock = true;
-			m_LevelInfo.Add (vo.group,info1);
+			m_LevelInfo.Add (vo.group,infos);
 		}
 		SaveGameState ();
 	}
