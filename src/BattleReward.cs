@@ -38,18 +38,18 @@ public class BattleReward : MonoBehaviour  {
         
         if(fpvo!=null)
         {
-            string[] oneStartIds = fpvo.oneStar.Split(',');
+            string[] oneStarIds = fpvo.oneStar.Split(',');
             string[] oneStarNums = fpvo.oneNum.Split(',');
 
-            ItemProVo itemvo = Managers.Data.GetProItem(int.Parse(oneStartIds[0].Trim()));
+            ItemProVo itemvo = Managers.Data.GetProItem(int.Parse(oneStarIds[0].Trim()));
             m_Sprite[0].spriteName = itemvo.icon;
             m_Label[0].text = oneStarNums[0];
             // The second slot of each tier is shown only when the list has a second entry; m_Obj
             // pairs are 0/1, 2/3, 4/5 and 6/7.
-            if(oneStartIds.Length>1)
+            if(oneStarIds.Length>1)
             {
                 m_Obj[1].SetActive(true);
-                itemvo = Managers.Data.GetProItem(int.Parse(oneStartIds[1].Trim()));
+                itemvo = Managers.Data.GetProItem(int.Parse(oneStarIds[1].Trim()));
                 m_Sprite[1].spriteName = itemvo.icon;
                 m_Label[1].text = oneStarNums[1];
             }else {
@@ -113,9 +113,9 @@ public class BattleReward : MonoBehaviour  {
 
             // Read without a null check, so every level that has a first-prize row also needs a
             // normal-prize row.
-            NomalPrizeVO nomapZvo = Managers.Data.GetNormalPrizeById(group,id);
-            string[] rIds = nomapZvo.rewardId.Split(',');
-            string[] rNums = nomapZvo.rewardNum.Split(',');
+            NomalPrizeVO normalVo = Managers.Data.GetNormalPrizeById(group,id);
+            string[] rIds = normalVo.rewardId.Split(',');
+            string[] rNums = normalVo.rewardNum.Split(',');
 
             itemvo = Managers.Data.GetProItem(int.Parse( rIds[0].Trim() ));
             m_Sprite[6].spriteName = itemvo.icon;
