@@ -31,13 +31,13 @@ public class MissionController : MonoBehaviour {
 		lastKillTime = Time.timeSinceLevelLoad;
 		m_EnemyDic.Clear ();
 
-		StartCoroutine (starMonster ());
+		StartCoroutine (startMonster ());
 	}
 	/// <summary>
 	/// Waits until the mission manager has a current level, then spawns at most one enemy per spawn
 	/// node, half a second apart.
 	/// </summary>
-	IEnumerator starMonster()
+	IEnumerator startMonster()
 	{
 		while (Managers.Mission == null || Managers.Mission.currLevel == null) 
 		{
@@ -48,7 +48,7 @@ public class MissionController : MonoBehaviour {
 		int spawnNum = Mathf.Min (enemySpawnNodes.Length, _currLevel.scene_monster_num);
 		for (int i = 0; i < spawnNum; i++) 
 		{
-			spwanMonster ();
+			spawnMonster ();
 			yield return new WaitForSeconds (.5f);
 		}
 
@@ -59,7 +59,7 @@ public class MissionController : MonoBehaviour {
 	/// is "empty". Monster types and spawn nodes are used in rotation: with 2 types, spawns 0,1,2
 	/// get types 0,1,0.
 	/// </summary>
-	void spwanMonster(){
+	void spawnMonster(){
 		if (monsterCount >= _currLevel.need_kill_num)
 			return;
 
@@ -70,9 +70,9 @@ public class MissionController : MonoBehaviour {
 		}
 		MonsterVo monsterVo = Managers.Data.monsters [monster_id];
 		Vector3 spawnPos = enemySpawnNodes [monsterCount % enemySpawnNodes.Length].transform.position;
-		GameObject monsterPerfab = Resources.Load (monsterVo.prefab_name) as GameObject;
-		if (monsterPerfab != null) {
-			GameObject enemy = GameObject.Instantiate (monsterPerfab) as GameObject;
+		GameObject monsterPrefab = Resources.Load (monsterVo.prefab_name) as GameObject;
+		if (monsterPrefab != null) {
+			GameObject enemy = GameObject.Instantiate (monsterPrefab) as GameObject;
 			enemy.GetComponent<EnemyController> ().Init (this,monsterVo);
 			enemy.transform.position = spawnPos;
 		}
@@ -134,7 +134,7 @@ public class MissionController : MonoBehaviour {
 			Managers.Player.AddPlayerRecord (_currLevel.need_kill_num + Managers.Mission.deadCreate, PlayerRecord.KillZombieNum);
 			Managers.Player.AddPlayerRecord (legendaryNum, PlayerRecord.SuperPass);
 		} else {
-			spwanMonster ();
+			spawnMonster ();
 		}
 
 	}
