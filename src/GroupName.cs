@@ -45,14 +45,14 @@ public class GroupName : MonoBehaviour {
 
     private void OnEnable()
     {
-        Messenger.AddListener("BATTLE_MAP_SELECTED", OnRest);
+        Messenger.AddListener("BATTLE_MAP_SELECTED", OnReset);
     }
 
 
 
     private void OnDisable()
     {
-        Messenger.RemoveListener("BATTLE_MAP_SELECTED", OnRest);
+        Messenger.RemoveListener("BATTLE_MAP_SELECTED", OnReset);
     }
 
     public void OnSelected()
@@ -60,7 +60,7 @@ public class GroupName : MonoBehaviour {
         m_Selcted.SetActive(true);
     }
 
-    private void OnRest()
+    private void OnReset()
     {
         m_Selcted.SetActive(false);
     }
