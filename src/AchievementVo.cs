@@ -13,7 +13,7 @@ public class AchievementVo:System.Object
     public string name_key;
 
     public string achieveName;
-    public string ahcieveName_key;
+    public string achieveName_key;
 
     public int id;
     public string exID;

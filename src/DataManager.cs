@@ -580,7 +580,7 @@ public class DataManager : MonoBehaviour, IGameManager
             vo.name = node.ChildNodes[2].InnerText;
             vo.name_key = node.ChildNodes[3].InnerText;
             vo.achieveName = node.ChildNodes[4].InnerText;
-            vo.ahcieveName_key = node.ChildNodes[5].InnerText;
+            vo.achieveName_key = node.ChildNodes[5].InnerText;
             vo.id = Convert.ToInt32(node.ChildNodes[6].InnerText);
             vo.exID = node.ChildNodes[7].InnerText;
             vo.needNum = Convert.ToInt32(node.ChildNodes[8].InnerText);
