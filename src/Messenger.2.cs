@@ -54,9 +54,9 @@ public static class Messenger<T>
         // Listeners are invoked lazily with arg1, interleaved with returnCall. An exception in
         // returnCall stops the remaining listeners from running.
         var rV = v.Select(del => del(arg1));
-        foreach (var del in rV.Cast<TReturn>())
+        foreach (var result in rV)
         {
-            returnCall(del);
+            returnCall(result);
         }
     }
 

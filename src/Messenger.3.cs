@@ -55,9 +55,9 @@ public static class Messenger<T, U>
         // Nothing runs until the foreach. Each Func result is handed to returnCall before the next
         // listener runs.
         var rV = v.Select(del => del(arg1, arg2));
-		foreach (var del in rV.Cast<TReturn>())
+		foreach (var result in rV)
 		{
-			returnCall(del);
+			returnCall(result);
 		}
 	}
 

@@ -44,8 +44,8 @@ public static class Messenger<T, U, V> {
         // Deferred Select means listener calls and returnCall alternate, one listener at a time,
         // in list order.
         var rV = v.Select(del => del(arg1, arg2, arg3));
-		foreach (var del in rV.Cast<TReturn>()) {
-			returnCall(del);
+		foreach (var result in rV) {
+			returnCall(result);
 		}
 	}
 

@@ -44,9 +44,9 @@ public static class Messenger {
         // Select is lazy. Each listener runs only when the loop reaches it, and its result goes to
         // returnCall before the next listener is called.
         var rV = v.Select(del => del());
-		foreach (var del in rV.Cast<TReturn>())
+		foreach (var result in rV)
 		{
-			returnCall(del);
+			returnCall(result);
 		}
 	}
 }
